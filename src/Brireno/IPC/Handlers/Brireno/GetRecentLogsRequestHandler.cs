@@ -1,0 +1,13 @@
+namespace Brireno.IPC.Handlers.Brireno;
+
+using System.Threading.Tasks;
+
+[IPCHandler]
+internal class GetRecentLogsRequestHandler : IGetRecentLogsRequestHandler<LogEventData[]>
+{
+    public static Task<LogEventData[]> Handle(Source _)
+    {
+        // The logs are read synchronously on the calling thread.
+        return Task.FromResult(Logging.GetRecentLogs());
+    }
+}

@@ -1,0 +1,13 @@
+namespace Brireno.IPC.Handlers.Brireno;
+
+using System.Threading.Tasks;
+
+[IPCHandler]
+internal class GetTosAcceptedRequestHandler : IGetTosAcceptedRequestHandler<bool>
+{
+    public static Task<bool> Handle(Source _)
+    {
+        // Evaluated synchronously on the calling thread.
+        return Task.FromResult(App.Current.Data.HasAcceptedTos());
+    }
+}

@@ -1,0 +1,13 @@
+namespace Brireno.IPC.Handlers;
+
+using System.Threading.Tasks;
+
+/// <summary>
+/// Handler that takes neither input nor output; only the source is passed in.
+/// </summary>
+internal interface IRequestHandler<TSource>
+    where TSource: struct
+{
+    internal static abstract Task Handle(TSource source);
+    internal static abstract string Method();
+}

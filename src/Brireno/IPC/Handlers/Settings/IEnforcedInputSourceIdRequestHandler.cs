@@ -1,0 +1,19 @@
+namespace Brireno.IPC.Handlers.Settings;
+
+using Brireno.Utils;
+
+/// <summary>
+/// Binds "settings.enforcedInputSourceId" to a static Handle taking the decoded input, which
+/// implementers must supply.
+/// </summary>
+internal interface
+    IEnforcedInputSourceIdRequestHandler<TInput> : IRequestHandlerInput<Source, TInput>
+{
+    /// <inheritdoc />
+    static abstract Task IRequestHandlerInput<Source, TInput>.
+        Handle(TInput input, Source source);
+
+    /// <inheritdoc />
+    static string IRequestHandlerInput<Source, TInput>.
+        Method() => "settings.enforcedInputSourceId";
+}

@@ -1,0 +1,16 @@
+namespace Brireno.IPC.Handlers.Settings;
+
+using Brireno;
+
+/// <summary>
+/// Binds "settings.windowPresentationMode" to a static Handle taking the decoded input.
+/// </summary>
+internal interface IWindowPresentationModeRequestHandler<TInput> :
+    IRequestHandlerInput<Source, TInput>
+{
+    /// <inheritdoc />
+    static abstract Task IRequestHandlerInput<Source, TInput>.Handle(TInput input, Source source);
+
+    /// <inheritdoc />
+    static string IRequestHandlerInput<Source, TInput>.Method() => "settings.windowPresentationMode";
+}

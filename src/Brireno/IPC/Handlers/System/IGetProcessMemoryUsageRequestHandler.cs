@@ -1,0 +1,14 @@
+namespace Brireno.IPC.Handlers.System;
+
+/// <summary>
+/// Declares "system.getProcessMemoryUsage", which takes no input and returns a result.
+/// </summary>
+internal interface IGetProcessMemoryUsageRequestHandler<TOutput>
+	: IRequestHandlerOutput<Source, TOutput> {
+
+	static abstract Task<TOutput> IRequestHandlerOutput<Source, TOutput>.Handle(Source source);
+
+	static string IRequestHandlerOutput<Source, TOutput>.Method() {
+		return "system.getProcessMemoryUsage";
+	}
+}

@@ -1,0 +1,132 @@
+using System.Collections.Generic;
+using System.Text.Json.Serialization;
+using App;
+using NodeBackend;
+using Brireno.HostAPI.ClipboardHistory;
+using Brireno.HostAPI.ClipboardHistory.ClipboardData;
+using Brireno.IPC;
+using Brireno.IPC.Client.Auth;
+using Brireno.IPC.Client.Clipboard;
+using Brireno.IPC.Client.Hotkey;
+using Brireno.IPC.Client.Indexer;
+using Brireno.IPC.Client.Settings;
+using Brireno.IPC.Client.System;
+using Brireno.IPC.Handlers.Applications;
+using Brireno.IPC.Handlers.Clipboard;
+using Brireno.IPC.Handlers.FileSystem;
+using Brireno.IPC.Handlers.Hotkey;
+using Brireno.IPC.Handlers.Media;
+using Brireno.IPC.Handlers.Brireno;
+using Brireno.IPC.Handlers.Releases;
+using Brireno.IPC.Handlers.Settings;
+using Brireno.IPC.Handlers.System;
+using Brireno.InterBrirenoPipe;
+using Serilog;
+using WebSocketBridge;
+using WebView2Bridge;
+
+
+namespace Brireno;
+
+// Only the types listed below get metadata in this context. A type reachable only through an
+// object or interface-typed member has no generated info here, so serializing or reading it
+// through this context fails at run time rather than at build time.
+[JsonSourceGenerationOptions(WriteIndented = false, GenerationMode = JsonSourceGenerationMode.Default, IncludeFields = true)]
+
+// NODE SERVER
+[JsonSerializable(typeof(StdinConfig))]
+[JsonSerializable(typeof(App.NodeConfig), TypeInfoPropertyName = "AppNodeConfig")]
+[JsonSerializable(typeof(LegacyDatabaseEncryptionKeyData), TypeInfoPropertyName = "DatabaseEncryptionKeyData")]
+
+// BACKEND WEBVIEW
+[JsonSerializable(typeof(VersionedData))]
+[JsonSerializable(typeof(WebViewWindowAppearance))]
+[JsonSerializable(typeof(WebView2Bridge.WebViewMessage))]
+[JsonSerializable(typeof(HandleOAuthCallbackParams))]
+[JsonSerializable(typeof(RecordKeyboardEventParams))]
+[JsonSerializable(typeof(WebSocketErrorResponse))]
+[JsonSerializable(typeof(WebSocketSuccessResponse))]
+[JsonSerializable(typeof(WebSocketBaseMessage))]
+[JsonSerializable(typeof(WebSocketClientMessage))]
+
+// IPC
+[JsonSerializable(typeof(HostClipboardEntry))]
+[JsonSerializable(typeof(HostClipboardEntryItem))]
+[JsonSerializable(typeof(HostClipboardEntrySource))]
+[JsonSerializable(typeof(HostClipboardItemRepresentation))]
+[JsonSerializable(typeof(ContentType))]
+[JsonSerializable(typeof(Dictionary<string, string>))]
+[JsonSerializable(typeof(InteropCertificates.Data))]
+[JsonSerializable(typeof(InteropCertificates.Data))]
+[JsonSerializable(typeof(IPC.Client.Auth.GetUserOutput), TypeInfoPropertyName = "IPCClientAuthGetUserOutput")]
+[JsonSerializable(typeof(IPC.Client.Clipboard.AddInput), TypeInfoPropertyName = "IPCClientClipboardAddInput")]
+[JsonSerializable(typeof(IPC.Client.Hotkey.GetAllOutput), TypeInfoPropertyName = "IPCClientHotkeyGetAllOutput")]
+[JsonSerializable(typeof(IPC.Client.Hotkey.GetAllOutput.HotKey), TypeInfoPropertyName = "IPCClientHotkeyGetAllOutputHotKey")]
+[JsonSerializable(typeof(IPC.Client.Hotkey.OnActivationInput), TypeInfoPropertyName = "IPCClientHotkeyOnActivationInput")]
+[JsonSerializable(typeof(IPC.Client.Indexer.UpdateInput.Entry.ContentType), TypeInfoPropertyName = "IPCClientIndexerUpdateInputEntryContentType")]
+[JsonSerializable(typeof(IPC.Client.Indexer.UpdateInput.Entry), TypeInfoPropertyName = "IPCClientIndexerUpdateInputEntry")]
+[JsonSerializable(typeof(IPC.Client.Indexer.UpdateInput), TypeInfoPropertyName = "IPCClientIndexerUpdateInput")]
+[JsonSerializable(typeof(IPC.Client.Settings.GetGeneralSettingsOutput), TypeInfoPropertyName = "IPCClientSettingsGetGeneralSettingsOutput")]
+[JsonSerializable(typeof(IPC.Client.System.HandleCliDeeplinkInput), TypeInfoPropertyName = "IPCClientSystemHandleCliDeeplinkInput")]
+
+// IPC - MESSAGE
+
+[JsonSerializable(typeof(BringBrirenoToFront))]
+[JsonSerializable(typeof(Message))]
+[JsonSerializable(typeof(BrirenoOAuthData))]
+[JsonSerializable(typeof(BrirenoCliData))]
+
+// IPC - HANDLERS
+[JsonSerializable(typeof(IPC.Handlers.Applications.GetDefaultApplicationRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersGetDefaultApplicationRequestHandlerInput")]
+[JsonSerializable(typeof(IPC.Handlers.Applications.GetDefaultApplicationRequestHandler.Output), TypeInfoPropertyName = "IPCHandlersGetDefaultApplicationRequestHandlerOutput")]
+[JsonSerializable(typeof(IPC.Handlers.Applications.GetAllApplicationsRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersGetAllApplicationsRequestHandlerInput")]
+[JsonSerializable(typeof(IPC.Handlers.Applications.GetAllApplicationsRequestHandler.Output), TypeInfoPropertyName = "IPCHandlersGetAllApplicationsRequestHandlerOutput")]
+[JsonSerializable(typeof(IPC.Handlers.Applications.GetAllApplicationsRequestHandler.AppItem), TypeInfoPropertyName = "IPCHandlersGetAllApplicationsRequestHandlerAppItem")]
+[JsonSerializable(typeof(IPC.Handlers.Applications.GetAllRunningApplicationsRequestHandler.Output), TypeInfoPropertyName = "IPCHandlersGetAllRunningApplicationsRequestHandlerOutput")]
+[JsonSerializable(typeof(IPC.Handlers.Applications.GetFrontmostApplicationRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersGetFrontmostApplicationRequestHandlerInput")]
+[JsonSerializable(typeof(IPC.Handlers.Applications.GetFrontmostApplicationRequestHandler.Output), TypeInfoPropertyName = "IPCHandlersGetFrontmostApplicationRequestHandlerOutput")]
+[JsonSerializable(typeof(IPC.Handlers.Applications.OpenRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersApplicationsOpenRequestHandlerInput")]
+[JsonSerializable(typeof(IPC.Handlers.Applications.RunAsAdministratorRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersApplicationsRunAsAdministratorRequestHandlerInput")]
+[JsonSerializable(typeof(IPC.Handlers.Applications.RevealRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersApplicationsRevealRequestHandlerInput")]
+[JsonSerializable(typeof(IPC.Handlers.Applications.GetFileAppActionsRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersApplicationsGetFileAppActionsRequestHandlerInput")]
+[JsonSerializable(typeof(IPC.Handlers.Applications.GetFileAppActionsRequestHandler.Output), TypeInfoPropertyName = "IPCHandlersApplicationsGetFileAppActionsRequestHandlerOutput")]
+[JsonSerializable(typeof(IPC.Handlers.Applications.GetTextAppActionsRequestHandler.Output), TypeInfoPropertyName = "IPCHandlersApplicationsGetTextAppActionsRequestHandlerOutput")]
+[JsonSerializable(typeof(IPC.Handlers.Applications.ExecuteAppActionRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersApplicationsExecuteAppActionRequestHandlerInput")]
+[JsonSerializable(typeof(IPC.Handlers.Clipboard.CopyFileRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersClipboardCopyFileRequestHandlerInput")]
+[JsonSerializable(typeof(IPC.Handlers.Clipboard.PasteableEntry), TypeInfoPropertyName = nameof(IPC.Handlers.Clipboard.PasteableEntry))]
+[JsonSerializable(typeof(IPC.Handlers.Clipboard.PasteableItem), TypeInfoPropertyName = nameof(IPC.Handlers.Clipboard.PasteableItem))]
+[JsonSerializable(typeof(IPC.Handlers.Clipboard.PasteableRepresentation), TypeInfoPropertyName = nameof(IPC.Handlers.Clipboard.PasteableRepresentation))]
+[JsonSerializable(typeof(IPC.Handlers.Clipboard.PasteTarget), TypeInfoPropertyName = nameof(IPC.Handlers.Clipboard.PasteTarget))]
+[JsonSerializable(typeof(IPC.Handlers.Clipboard.PlaceInPasteboardRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersClipboardPlaceInClipboardRequestHandlerInput")]
+[JsonSerializable(typeof(IPC.Handlers.FileSystem.GetSelectedItemsRequestHandler.Output), TypeInfoPropertyName = "IPCHandlersFileSystemGetSelectedItemsRequestHandlerOutput")]
+[JsonSerializable(typeof(IPC.Handlers.FileSystem.GetSelectedItemsRequestHandler.Item), TypeInfoPropertyName = "IPCHandlersFileSystemGetSelectedItemsRequestHandlerItem")]
+[JsonSerializable(typeof(IPC.Handlers.FileSystem.OpenFileRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersFileSystemOpenFileRequestHandlerInput")]
+[JsonSerializable(typeof(IPC.Handlers.FileSystem.PlaceInTrashRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersFileSystemPlaceInTrashRequestHandlerInput")]
+[JsonSerializable(typeof(IPC.Handlers.FileSystem.RevealFileRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersFileSystemRevealFileRequestHandlerInput")]
+[JsonSerializable(typeof(IPC.Handlers.FileSystem.DragStartRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersFileSystemDragStartRequestHandlerInput")]
+[JsonSerializable(typeof(IPC.Handlers.FileSystem.DragStartRequestHandler.DragItem), TypeInfoPropertyName = "IPCHandlersFileSystemDragStartRequestHandlerDragItem")]
+[JsonSerializable(typeof(IPC.Handlers.FileSystem.ShowFileInfoRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersFileSystemShowFileInfoRequestHandlerInput")]
+[JsonSerializable(typeof(IPC.Handlers.FileSystem.ShowOpenFileDialogRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersFileSystemShowOpenFileDialogRequestHandlerInput")]
+[JsonSerializable(typeof(IPC.Handlers.FileSystem.ShowOpenFileDialogRequestHandler.Output), TypeInfoPropertyName = "IPCHandlersFileSystemShowOpenFileDialogRequestHandlerOutput")]
+[JsonSerializable(typeof(IPC.Handlers.Hotkey.EnableRecordingModeHandler.Input), TypeInfoPropertyName = "IPCHandlersHotkeyEnableRecordingModeHandlerInput")]
+[JsonSerializable(typeof(IPC.Handlers.Hotkey.RegisterRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersHotkeyRegisterRequestHandlerInput")]
+[JsonSerializable(typeof(IPC.Handlers.Hotkey.RemoveRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersHotkeyRemoveRequestHandlerInput")]
+[JsonSerializable(typeof(IPC.Handlers.Hotkey.UpdateGlobalRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersHotkeyUpdateGlobalRequestHandlerInput")]
+[JsonSerializable(typeof(IPC.Handlers.Hotkey.UpdateRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersHotkeyUpdateRequestHandlerInput")]
+[JsonSerializable(typeof(IPC.Handlers.Media.SetVolumeRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersMediaSetVolumeRequestHandlerInput")]
+[JsonSerializable(typeof(IPC.Handlers.Brireno.DragStartRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersBrirenoDragStartRequestHandlerInput")]
+[JsonSerializable(typeof(IPC.Handlers.Brireno.SetAppearanceRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersBrirenoSetAppearanceRequestHandlerInput")]
+[JsonSerializable(typeof(IPC.Handlers.Brireno.SetCompactModeRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersBrirenoSetCompactModeRequestHandlerInput")]
+[JsonSerializable(typeof(IPC.Handlers.Brireno.ShowMainWindowRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersBrirenoShowMainWindowHandlerInput")]
+[JsonSerializable(typeof(IPC.Handlers.Brireno.UpdateUserRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersBrirenoUpdateUserRequestHandlerInput")]
+[JsonSerializable(typeof(IPC.Handlers.Releases.PerformInstallUpdateRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersReleasesPerformInstallUpdateRequestHandlerInput")]
+[JsonSerializable(typeof(IPC.Handlers.Settings.MenuBarItemRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersBrirenoToggleMenuBarItemHandlerInput")]
+[JsonSerializable(typeof(IPC.Handlers.Settings.OpenAtLoginRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersBrirenoToggleOpenAtLoginHandlerInput")]
+[JsonSerializable(typeof(IPC.Handlers.Settings.WindowPresentationModeRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersBrirenoToggleWindowPresentationModeHandlerInput")]
+[JsonSerializable(typeof(IPC.Handlers.System.OpenPreferenceRequestHandler.Input), TypeInfoPropertyName = "BrirenoIPCHandlersSystemOpenPreferenceRequestHandlerInput")]
+
+// LOGS ENDPOINT
+[JsonSerializable(typeof(LogEventData[]))]
+internal partial class JsonContext : JsonSerializerContext
+{
+}

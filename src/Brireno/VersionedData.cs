@@ -1,0 +1,11 @@
+using System.Net.Mime;
+using Brireno.Utils;
+using uniffi.xray_backend_coordinator;
+using Brireno.IPC.Payload.Inbound;
+
+namespace Brireno;
+
+/// <summary>
+/// Pairs a stored JSON payload with the schema version it was written under.
+/// </summary>
+internal record VersionedData(uint Version, string Data);

@@ -1,0 +1,7 @@
+/// <summary>
+/// Input carries the changed key and its new value.
+/// </summary>
+internal interface IDidChangeRequestHandler<TInput> : IRequestHandlerInput<Source, TInput>
+{
+    static string IRequestHandlerInput<Source, TInput>.Method() => "userDefaults.didChange";
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Output is the array of desktops, one per screen.
+/// </summary>
+internal interface IGetDesktopsRequestHandler<TOutput> : IRequestHandlerOutput<Source, TOutput>
+{
+    static string IRequestHandlerOutput<Source, TOutput>.Method() => "windowManagement.getDesktops";
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// The method string is split across lines but is one wire name.
+/// </summary>
+internal interface IGetWindowsOnActiveDesktopRequestHandler<TOutput> : IRequestHandlerOutput<
+    Source, TOutput>
+{
+    static string IRequestHandlerOutput<Source, TOutput>.Method() =>
+        "windowManagement.getWindowsOnActiveDesktop";
+}

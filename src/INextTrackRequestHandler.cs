@@ -1,0 +1,7 @@
+/// <summary>
+/// The method string must match what clients send, character for character.
+/// </summary>
+internal interface INextTrackRequestHandler : IRequestHandler<Source>
+{
+    static string IRequestHandler<Source>.Method() => "media.nextTrack";
+}

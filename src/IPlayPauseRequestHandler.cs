@@ -1,0 +1,7 @@
+/// <summary>
+/// Takes no input and returns nothing; only the method string identifies it.
+/// </summary>
+internal interface IPlayPauseRequestHandler : IRequestHandler<Source>
+{
+    static string IRequestHandler<Source>.Method() => "media.playPause";
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Input selects the crash mode through its hard flag.
+/// </summary>
+internal interface ISimulateHostCrashRequestHandler<TInput> : IRequestHandlerInput<Source, TInput>
+{
+    static string IRequestHandlerInput<Source, TInput>.Method() => "debug.simulateHostCrash";
+}

@@ -1,0 +1,12 @@
+[IPCHandler]
+internal class NextTrackRequestHandler : INextTrackRequestHandler
+{
+    /// <summary>
+    /// Handles synchronously and returns a completed task, so no awaiting is involved.
+    /// </summary>
+    public static Task Handle(Source _)
+    {
+        NativeContext.SimulateNextTrack();
+        return Task.CompletedTask;
+    }
+}

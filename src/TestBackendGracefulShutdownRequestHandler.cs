@@ -1,0 +1,11 @@
+[IPCHandler]
+internal class TestBackendGracefulShutdownRequestHandler : ITestBackendGracefulShutdownRequestHandler
+{
+    /// <summary>
+    /// Completes immediately without any shutdown work.
+    /// </summary>
+    public static Task Handle(Source _)
+    {
+        return Task.CompletedTask;
+    }
+}

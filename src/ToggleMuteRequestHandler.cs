@@ -1,0 +1,8 @@
+[IPCHandler]
+internal class ToggleMuteRequestHandler : IToggleMuteRequestHandler<bool>
+{
+    /// <summary>
+    /// Returns whatever mute state the toggle reports after it runs.
+    /// </summary>
+    public static Task<bool> Handle(Source _) => Task.FromResult(VolumeControl.ToggleMute());
+}

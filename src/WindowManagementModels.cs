@@ -1,3 +1,7 @@
+using System.Drawing;
+
+namespace Brireno.IPC.Handlers.WindowManagement;
+
 internal class Window
 {
     public required string Id { get; set; }

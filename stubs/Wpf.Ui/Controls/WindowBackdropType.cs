@@ -1,0 +1,12 @@
+// Stand-in for WPF-UI's Wpf.Ui.Controls.WindowBackdropType.
+
+namespace Wpf.Ui.Controls;
+
+public enum WindowBackdropType
+{
+    None,
+    Auto,
+    Mica,
+    Acrylic,
+    Tabbed,
+}

@@ -1,3 +1,5 @@
+namespace Brireno.IPC.Handlers.UserDefaults;
+
 [IPCHandler]
 internal class DidChangeRequestHandler : IDidChangeRequestHandler<DidChangeRequestHandler.Input>
 {

@@ -1,3 +1,7 @@
+using Windows.Win32.Foundation;
+
+namespace Brireno.IPC.Handlers.WindowManagement;
+
 [IPCHandler]
 internal class GetActiveWindowRequestHandler : IGetActiveWindowRequestHandler<Window>
 {

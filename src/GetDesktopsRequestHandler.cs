@@ -1,3 +1,10 @@
+using System.Drawing;
+using System.Globalization;
+using System.Windows.Forms;
+using Windows.Win32;
+
+namespace Brireno.IPC.Handlers.WindowManagement;
+
 [IPCHandler]
 internal class GetDesktopsRequestHandler : IGetDesktopsRequestHandler<GetDesktopsRequestHandler.Desktop[]>
 {

@@ -1,3 +1,5 @@
+namespace Brireno.IPC.Handlers.UserDefaults;
+
 /// <summary>
 /// Input carries the changed key and its new value.
 /// </summary>

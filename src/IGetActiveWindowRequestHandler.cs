@@ -1,3 +1,5 @@
+namespace Brireno.IPC.Handlers.WindowManagement;
+
 /// <summary>
 /// Output is a single Window describing the foreground window.
 /// </summary>

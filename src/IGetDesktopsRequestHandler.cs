@@ -1,3 +1,5 @@
+namespace Brireno.IPC.Handlers.WindowManagement;
+
 /// <summary>
 /// Output is the array of desktops, one per screen.
 /// </summary>

@@ -1,3 +1,5 @@
+namespace Brireno.IPC.Handlers.WindowManagement;
+
 /// <summary>
 /// The method string is split across lines but is one wire name.
 /// </summary>

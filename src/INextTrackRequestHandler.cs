@@ -1,3 +1,5 @@
+namespace Brireno.IPC.Handlers.Media;
+
 /// <summary>
 /// The method string must match what clients send, character for character.
 /// </summary>

@@ -1,3 +1,5 @@
+namespace Brireno.IPC.Handlers.Media;
+
 /// <summary>
 /// Takes no input and returns nothing; only the method string identifies it.
 /// </summary>

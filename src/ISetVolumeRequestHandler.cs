@@ -1,3 +1,5 @@
+namespace Brireno.IPC.Handlers.Media;
+
 /// <summary>
 /// The method string is the wire name; callers must send it verbatim.
 /// </summary>

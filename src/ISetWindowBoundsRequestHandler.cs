@@ -1,3 +1,5 @@
+namespace Brireno.IPC.Handlers.WindowManagement;
+
 /// <summary>
 /// Input carries the bounds to apply to a window.
 /// </summary>

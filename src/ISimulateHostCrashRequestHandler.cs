@@ -1,3 +1,5 @@
+namespace Brireno.IPC.Handlers.Debug;
+
 /// <summary>
 /// Input selects the crash mode through its hard flag.
 /// </summary>

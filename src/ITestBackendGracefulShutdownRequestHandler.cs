@@ -1,3 +1,5 @@
+namespace Brireno.IPC.Handlers.Debug;
+
 /// <summary>
 /// Registered under the debug prefix; the handler body does nothing.
 /// </summary>

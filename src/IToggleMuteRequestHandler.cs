@@ -1,3 +1,5 @@
+namespace Brireno.IPC.Handlers.Media;
+
 /// <summary>
 /// Output carries the mute state returned by the volume toggle.
 /// </summary>

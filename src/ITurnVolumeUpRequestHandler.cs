@@ -1,3 +1,5 @@
+namespace Brireno.IPC.Handlers.Media;
+
 /// <summary>
 /// Clients address this handler by the exact method string below; renaming it breaks every caller.
 /// </summary>

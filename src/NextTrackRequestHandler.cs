@@ -1,3 +1,5 @@
+namespace Brireno.IPC.Handlers.Media;
+
 [IPCHandler]
 internal class NextTrackRequestHandler : INextTrackRequestHandler
 {

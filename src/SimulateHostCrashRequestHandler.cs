@@ -1,3 +1,5 @@
+namespace Brireno.IPC.Handlers.Debug;
+
 [IPCHandler]
 internal class SimulateHostCrashRequestHandler : ISimulateHostCrashRequestHandler<SimulateHostCrashRequestHandler.Input>
 {

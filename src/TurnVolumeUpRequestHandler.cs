@@ -1,3 +1,7 @@
+using Brireno.HostAPI;
+
+namespace Brireno.IPC.Handlers.Media;
+
 [IPCHandler]
 internal class TurnVolumeUpRequestHandler : ITurnVolumeUpRequestHandler<TurnVolumeUpRequestHandler.Output>
 {

@@ -2,7 +2,8 @@ using System.Windows;
 using System.Windows.Input;
 using Microsoft.Web.WebView2.Core;
 using Brireno.IPC;
-using Brireno.IPC.Client;
+using Brireno.ViewModels;
+using static Brireno.IPC.Client;
 using Serilog;
 
 namespace Brireno;
@@ -28,6 +29,7 @@ public partial class AiChatWebViewWindow : WebViewWindow
         
         // Subscribe to theme changes
         App.Current.SystemThemeWatcher.Changed += SystemThemeWatcher_Changed;
+        Activated += WebViewWindow_Activated;
     }
 
     protected override async Task webViewWindowWebView_CoreWebView2InitializationCompleted(object? sender, CoreWebView2InitializationCompletedEventArgs e)
@@ -65,7 +67,7 @@ public partial class AiChatWebViewWindow : WebViewWindow
         // dispatcher.
         App.Current.Dispatcher.Invoke(() =>
         {
-            // If the appearance is set to Inherit, we should follow system theme updates.
+            // If the appearance is set to Auto, we should follow system theme updates.
             UpdateTitleBarColor(e.IsDarkMode);
         });
     }
@@ -73,7 +75,7 @@ public partial class AiChatWebViewWindow : WebViewWindow
     private void UpdateTitleBarColor(bool isDarkMode)
     {
         // An explicit Light or Dark appearance overrides the system theme that was passed in.
-        if (Appearance != WebViewWindowAppearance.Inherit)
+        if (Appearance != WebViewWindowAppearance.Auto)
             isDarkMode = Appearance == WebViewWindowAppearance.Dark;
 
         Resources["TitleBarBackgroundBrush"] = new System.Windows.Media.SolidColorBrush(

@@ -1,6 +1,5 @@
 using System.Text.Json;
 using System.Text.Json.Serialization;
-using Brireno.Services;
 using Serilog;
 
 namespace Brireno;

@@ -1,5 +1,8 @@
+using CsBindgen;
+
 namespace Brireno;
 
+using System.IO;
 using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Interop;
@@ -7,10 +10,14 @@ using System.Windows.Threading;
 using Brireno.HostAPI;
 using Brireno.HostAPI.AppDiscovery;
 using Brireno.HostAPI.ClipboardHistory;
-using Brireno.IPC.Client;
+using static Brireno.IPC.Client;
 using Windows.ApplicationModel;
 using Windows.UI.StartScreen;
 using SerilogDependency = Serilog;
+
+// Declared outside App (a WPF Application) so that the handler registry and JsonContext can load it
+// where WPF is absent (the tests).
+internal sealed record NodeConfig(int nodePort, string webViewClientAuthToken);
 
 public partial class App {
     private static readonly Version _version = global::System.Reflection.Assembly.GetExecutingAssembly().GetName().Version!;
@@ -19,14 +26,13 @@ public partial class App {
     internal static readonly string Arch = RuntimeInformation.ProcessArchitecture == Architecture.Arm64
         ? "arm64"
         : "x64";
+    internal static SerilogDependency.ILogger log => SerilogDependency.Log.Logger;
     internal static readonly string WebViewClientAuthToken = Utils.Random.String(Utils.Random.SymbolType.AlphaNumeric, 32);
     /// <summary>
     /// RunContinuationsAsynchronously keeps the code waiting for discovery from running on the
     /// thread that completes it.
     /// </summary>
     private static readonly TaskCompletionSource<bool> _applicationDiscoveryCompletedTcs = new(TaskCreationOptions.RunContinuationsAsynchronously);
-
-    internal sealed record NodeConfig(int nodePort, string webViewClientAuthToken);
 
     internal async Task<NodeConfig> GetNodeConfig() {
         var nodePort = this.Backend is LegacyBackend legacyBackend
@@ -41,8 +47,8 @@ public partial class App {
     }
 
     private void SetupInterBrirenoPipe() {
-        _ = this.InterBrirenoMessageServer.Subscribe<InterBrirenoPipe.BringBrirenoToFront>(OnBringBrirenoToFront);
-        _ = this.InterBrirenoMessageServer.Subscribe<InterBrirenoPipe.BrirenoDeepLinkData>(OnBrirenoDeepLinkData);
+        this.InterBrirenoMessageServer.Subscribe<InterBrirenoPipe.BringBrirenoToFront>(OnBringBrirenoToFront);
+        this.InterBrirenoMessageServer.Subscribe<InterBrirenoPipe.BrirenoDeepLinkData>(OnBrirenoDeepLinkData);
     }
 
     private void OnBringBrirenoToFront(InterBrirenoPipe.BringBrirenoToFront front) {
@@ -106,7 +112,7 @@ public partial class App {
                 BrirenoWindow.ToggleTrayIcon(settings.showInMenuBar);
                 BrirenoWindow.SetWindowPresentationMode(settings.windowPresentationMode);
                 BrirenoWindow.SetActivationHotkey(settings.globalHotkey.ToString());
-                BrirenoWindow.Appearance = settings.followSystemAppearance ? WebViewWindowAppearance.FollowSystemSetting : Current.SystemThemeWatcher.IsDarkMode ? WebViewWindowAppearance.ForceDark : WebViewWindowAppearance.ForceLight;
+                BrirenoWindow.Appearance = settings.followSystemAppearance ? WebViewWindowAppearance.Auto : Current.SystemThemeWatcher.IsDarkMode ? WebViewWindowAppearance.Dark : WebViewWindowAppearance.Light;
                 // RegisterGlobalKeyboardShortcuts gets two parallel arrays, ids and hotkey
                 // strings, built in the same order from the same list.
                 if (BrirenoWindow.RegisterGlobalKeyboardShortcuts(newActionIds, newHotkeys)) {
@@ -240,7 +246,7 @@ public partial class App {
     }
 
     private static Dispatcher InitializeSTACOMDispatcher() {
-        var disp = DispatcherFactory.CreateDispatcher();
+        var disp = StaDispatcher.CreateDispatcher();
         Brireno.HostAPI.AppDiscovery.STACOMDispatcher.Initialize(disp);
         return disp;
     }
@@ -307,7 +313,7 @@ public partial class App {
         // --operating-system-restart.
         if (Utils.Msix.IsPackaged) {
             SerilogDependency.Log.Information("Registering for auto restart");
-            Windows.Win32.PInvoke.RegisterApplicationRestart("--operating-system-restart", default(Windows.Win32.System.Recovery.REGISTER_APPLICATION_RESTART_FLAGS));
+            global::Windows.Win32.PInvoke.RegisterApplicationRestart("--operating-system-restart", default(Windows.Win32.System.Recovery.REGISTER_APPLICATION_RESTART_FLAGS));
         }
 
         HostApi = new Provider(WebViewCustomResourceHandler, enableDiagnosticMode);
@@ -460,7 +466,7 @@ public partial class App {
 
         if (Utils.Msix.IsPackaged && e.ApplicationExitCode == 0) {
             SerilogDependency.Log.Information("Unregistering for auto restart");
-            Windows.Win32.PInvoke.UnregisterApplicationRestart();
+            global::Windows.Win32.PInvoke.UnregisterApplicationRestart();
         }
 
         if (this.InvisibleMainWindow?.IsLoaded == true) {
@@ -538,7 +544,7 @@ public partial class App {
         // The launch counts as a startup-task launch only if it is not an OS restart and the
         // activation kind says StartupTask. It is used to keep the main window hidden and to tag
         // the startup trace.
-        var startedByStartupTask = !options.DidRestartByOS && Utils.Msix.IsPackaged && Windows.ApplicationModel.AppInstance.GetActivatedEventArgs()?.Kind == Windows.ApplicationModel.Activation.ActivationKind.StartupTask;
+        var startedByStartupTask = !options.DidRestartByOS && Utils.Msix.IsPackaged && global::Windows.ApplicationModel.AppInstance.GetActivatedEventArgs()?.Kind == global::Windows.ApplicationModel.Activation.ActivationKind.StartupTask;
         var startupTracer = BuildEnvironment.DisableSentry ? null : new StartupTracer(startedByStartupTask);
 
         TaskScheduler.UnobservedTaskException += TaskScheduler_UnobservedTaskException;

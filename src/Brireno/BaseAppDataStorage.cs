@@ -2,8 +2,6 @@ using System.Runtime.Versioning;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 using Brireno.IPC.Handlers;
-using Brireno.IPC.Payload.Outbound;
-using Brireno.Services;
 using Brireno.Utils;
 using Serilog;
 using Windows.Storage;
@@ -41,4 +39,35 @@ internal abstract class BaseAppDataStorage : IAppDataStorage
 
     public abstract void Remove(string key);
     public abstract void Clear();
+
+    /// <summary>
+    /// Data stored under an older version is converted by the type; a missing or unreadable entry
+    /// reads as null.
+    /// </summary>
+    public T? Get<T>(string key) where T : class, IVersioned
+    {
+        var raw = GetRaw(key);
+        if (raw == null) return null;
+
+        try
+        {
+            var versioned = JsonSerializer.Deserialize<VersionedData>(raw, JsonSerializerEx.DefaultOptions);
+            if (versioned == null) return null;
+
+            return versioned.Version == T.Version
+                ? JsonSerializer.Deserialize<T>(versioned.Data, JsonSerializerEx.DefaultOptions)
+                : (T)T.ConvertFromVersion(versioned.Version, versioned.Data);
+        }
+        catch (Exception e)
+        {
+            Log.Error(e, "Couldn't read app data {Key}", key);
+            return null;
+        }
+    }
+
+    public void Set<T>(string key, T value) where T : class, IVersioned
+    {
+        var data = JsonSerializer.Serialize(value, JsonSerializerEx.DefaultOptions);
+        SetRaw(key, JsonSerializer.Serialize(new VersionedData(T.Version, data), JsonSerializerEx.DefaultOptions));
+    }
 }

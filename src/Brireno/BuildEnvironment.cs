@@ -20,5 +20,9 @@ public static class BuildEnvironment
 
     public const string CommitHash = "162f6ce3493687b1f430e77fe4be8b95b7f3db73";
 
-    public static readonly bool DisableSentry = false;
+    /// <summary>
+    /// A release build fills in Secrets.SentryWindowsDsn. Until then the value is a placeholder that
+    /// SentrySdk.Init rejects with an exception, so Sentry stays off.
+    /// </summary>
+    public static readonly bool DisableSentry = !Uri.TryCreate(Secrets.SentryWindowsDsn, UriKind.Absolute, out _);
 }

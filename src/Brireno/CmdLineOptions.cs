@@ -5,6 +5,7 @@ using Serilog.Events;
 using Windows.ApplicationModel;
 using Windows.ApplicationModel.Activation;
 using Windows.Win32;
+using CsBindgen;
 
 namespace Brireno;
 

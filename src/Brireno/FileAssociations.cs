@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Brireno.Utils;
+using ApplicationId = Brireno.HostAPI.AppDiscovery.ApplicationId;
 
 namespace Brireno;
 

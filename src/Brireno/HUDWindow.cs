@@ -3,6 +3,7 @@ using System.Windows.Interop;
 using Windows.Win32;
 using Windows.Win32.Foundation;
 using Windows.Win32.Graphics.Gdi;
+using CsBindgen;
 
 namespace Brireno;
 

@@ -1,11 +1,6 @@
 using Brireno.IPC.Handlers;
-using Brireno.IPC.Payload.Inbound;
-using Brireno.IPC.Payload.Outbound;
-using Brireno.Services;
 using Brireno.Utils;
 using Serilog;
-using uniffi.xray_backend_ffi;
-using HostCallback = Brireno.IPC.Handlers.HostCallback;
 
 // ReSharper disable once CheckNamespace
 namespace Brireno;

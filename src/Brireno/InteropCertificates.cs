@@ -26,7 +26,7 @@ internal class InteropCertificates
 	/// Temporary directory only used while the native library writes files; it is deleted after
 	/// they are read.
 	/// </summary>
-	readonly string _certificatesPath = Path.Combine(Paths.BrirenoAppData, "certificates");
+	readonly string _certificatesPath = System.IO.Path.Combine(Paths.BrirenoAppData, "certificates");
 
 	/// <summary>
 	/// Order must match CertificateType, since GetCertificatePath indexes this array by enum value.

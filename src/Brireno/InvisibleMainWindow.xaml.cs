@@ -2,9 +2,11 @@ using System;
 using System.Windows;
 using System.Windows.Interop;
 using Serilog;
+using Windows.Win32;
 using Windows.Win32.Foundation;
 using Windows.Win32.UI.WindowsAndMessaging;
 using Application = System.Windows.Application;
+using CsBindgen;
 
 namespace Brireno;
 

@@ -2,12 +2,12 @@
 using System.Collections.Generic;
 using System.Text.Json.Serialization;
 using Brireno.InterBrirenoPipe;
-using Brireno.IPC.Client.Auth;
-using Brireno.IPC.Client.Clipboard;
-using Brireno.IPC.Client.Hotkey;
-using Brireno.IPC.Client.Indexer;
-using Brireno.IPC.Client.Settings;
-using Brireno.IPC.Client.System;
+using static Brireno.IPC.Client.Auth;
+using static Brireno.IPC.Client.Clipboard;
+using static Brireno.IPC.Client.Hotkey;
+using static Brireno.IPC.Client.Indexer;
+using static Brireno.IPC.Client.Settings;
+using static Brireno.IPC.Client.System;
 using Brireno.IPC.Handlers.Applications;
 using Brireno.IPC.Handlers.Clipboard;
 using Brireno.IPC.Handlers.FileSystem;
@@ -17,9 +17,9 @@ using Brireno.IPC.Handlers.Brireno;
 using Brireno.IPC.Handlers.Releases;
 using Brireno.IPC.Handlers.Settings;
 using Brireno.IPC.Handlers.System;
-using NodeBackend;
-using WebSocketBridge;
-using WebView2Bridge;
+using static Brireno.NodeBackend;
+using static Brireno.WebSocketBridge;
+using static Brireno.WebView2Bridge;
 
 namespace Brireno;
 
@@ -31,7 +31,7 @@ namespace Brireno;
     IncludeFields = true,
     GenerationMode = JsonSourceGenerationMode.Default
 )]
-[JsonSerializable(typeof(App.NodeConfig), TypeInfoPropertyName = "AppNodeConfig")]
+[JsonSerializable(typeof(NodeConfig), TypeInfoPropertyName = "AppNodeConfig")]
 [JsonSerializable(typeof(HostAPI.ClipboardHistory.ClipboardData.ContentType))]
 [JsonSerializable(typeof(HostAPI.ClipboardHistory.ClipboardData.HostClipboardEntry))]
 [JsonSerializable(typeof(HostAPI.ClipboardHistory.ClipboardData.HostClipboardEntryItem))]
@@ -42,18 +42,50 @@ namespace Brireno;
 [JsonSerializable(typeof(InteropCertificates.Data))]
 [JsonSerializable(typeof(BringBrirenoToFront))]
 [JsonSerializable(typeof(InterBrirenoPipe.Message))]
+[JsonSerializable(typeof(BrirenoDeepLinkData))]
+[JsonSerializable(typeof(IPC.Payload.Inbound.Request), TypeInfoPropertyName = "IPCPayloadInboundRequest")]
+[JsonSerializable(typeof(IPC.Payload.Inbound.ResponseOrNotification), TypeInfoPropertyName = "IPCPayloadInboundResponseOrNotification")]
+[JsonSerializable(typeof(IPC.Payload.Outbound.Request), TypeInfoPropertyName = "IPCPayloadOutboundRequest")]
+[JsonSerializable(typeof(IPC.Payload.Outbound.Response.DataContent), TypeInfoPropertyName = "IPCPayloadOutboundResponseDataContent")]
+[JsonSerializable(typeof(IPC.Payload.Outbound.Response.ErrorContent), TypeInfoPropertyName = "IPCPayloadOutboundResponseErrorContent")]
+[JsonSerializable(typeof(IPC.Payload.Outbound.Notification), TypeInfoPropertyName = "IPCPayloadOutboundNotification")]
+[JsonSerializable(typeof(IPC.Payload.ErrorValue))]
+[JsonSerializable(typeof(IPC.Payload.RawJson))]
+[JsonSerializable(typeof(WebSocketBridge.WebSocketMessage))]
+[JsonSerializable(typeof(WebSocketBridge.WebSocketClientError))]
+[JsonSerializable(typeof(System.Text.Json.JsonElement))]
 [JsonSerializable(typeof(BrirenoOAuthData))]
 [JsonSerializable(typeof(BrirenoCliData))]
 [JsonSerializable(typeof(GetUserOutput), TypeInfoPropertyName = "IPCClientAuthGetUserOutput")]
 [JsonSerializable(typeof(IPC.Client.Clipboard.AddInput), TypeInfoPropertyName = "IPCClientClipboardAddInput")]
 [JsonSerializable(typeof(GetAllOutput), TypeInfoPropertyName = "IPCClientHotkeyGetAllOutput")]
 [JsonSerializable(typeof(GetAllOutput.HotKey), TypeInfoPropertyName = "IPCClientHotkeyGetAllOutputHotKey")]
-[JsonSerializable(typeof(OnActivationInput), TypeInfoPropertyName = "IPCClientHotkeyOnActivationInput")]
-[JsonSerializable(typeof(UpdateInput.Entry.ContentType), TypeInfoPropertyName = "IPCClientIndexerUpdateInputEntryContentType")]
-[JsonSerializable(typeof(UpdateInput.Entry), TypeInfoPropertyName = "IPCClientIndexerUpdateInputEntry")]
+[JsonSerializable(typeof(IPC.Client.Indexer.Entry.ContentType), TypeInfoPropertyName = "IPCClientIndexerEntryContentType")]
+[JsonSerializable(typeof(IPC.Client.Indexer.Entry), TypeInfoPropertyName = "IPCClientIndexerEntry")]
+[JsonSerializable(typeof(PrepopulateInput), TypeInfoPropertyName = "IPCClientIndexerPrepopulateInput")]
 [JsonSerializable(typeof(UpdateInput), TypeInfoPropertyName = "IPCClientIndexerUpdateInput")]
 [JsonSerializable(typeof(GetGeneralSettingsOutput), TypeInfoPropertyName = "IPCClientSettingsGetGeneralSettingsOutput")]
-[JsonSerializable(typeof(HandleCliDeeplinkInput), TypeInfoPropertyName = "IPCClientSystemHandleCliDeeplinkInput")]
+[JsonSerializable(typeof(DeepLinkInput), TypeInfoPropertyName = "IPCClientSystemDeepLinkInput")]
+[JsonSerializable(typeof(IPC.Client.System.UpdateWindowClosedInput), TypeInfoPropertyName = "IPCClientSystemUpdateWindowClosedInput")]
+[JsonSerializable(typeof(IPC.Client.System.UpdateWindowFocusInput), TypeInfoPropertyName = "IPCClientSystemUpdateWindowFocusInput")]
+[JsonSerializable(typeof(IPC.Client.System.UpdateWindowVisibilityInput), TypeInfoPropertyName = "IPCClientSystemUpdateWindowVisibilityInput")]
+[JsonSerializable(typeof(GetInternalExtensionSettingsInput), TypeInfoPropertyName = "IPCClientSettingsGetInternalExtensionSettingsInput")]
+[JsonSerializable(typeof(GetInternalExtensionSettingsOutput), TypeInfoPropertyName = "IPCClientSettingsGetInternalExtensionSettingsOutput")]
+[JsonSerializable(typeof(IPC.Client.Ai.CreateNewChatInput), TypeInfoPropertyName = "IPCClientAiCreateNewChatInput")]
+[JsonSerializable(typeof(IPC.Client.Snippets.SnippetKeyword[]), TypeInfoPropertyName = "IPCClientSnippetsSnippetKeywordArray")]
+[JsonSerializable(typeof(IPC.Client.Snippets.ExpandSnippetInput), TypeInfoPropertyName = "IPCClientSnippetsExpandSnippetInput")]
+[JsonSerializable(typeof(IPC.Client.Snippets.ExpandSnippetOutput), TypeInfoPropertyName = "IPCClientSnippetsExpandSnippetOutput")]
+[JsonSerializable(typeof(IPC.Client.Snippets.SnippetsAutoExpansionConfig), TypeInfoPropertyName = "IPCClientSnippetsAutoExpansionConfig")]
+[JsonSerializable(typeof(IPC.Client.General.OpenBrirenoCommandInput), TypeInfoPropertyName = "IPCClientGeneralOpenBrirenoCommandInput")]
+[JsonSerializable(typeof(IPC.Client.General.UpdateConfigInput), TypeInfoPropertyName = "IPCClientGeneralUpdateConfigInput")]
+[JsonSerializable(typeof(IPC.Client.General.EmitKeyboardEventInput), TypeInfoPropertyName = "IPCClientGeneralEmitKeyboardEventInput")]
+[JsonSerializable(typeof(IPC.Client.General.OnApplicationDeleteInput), TypeInfoPropertyName = "IPCClientGeneralOnApplicationDeleteInput")]
+[JsonSerializable(typeof(IPC.Client.General.UpdateWindowVisibilityInput), TypeInfoPropertyName = "IPCClientGeneralUpdateWindowVisibilityInput")]
+[JsonSerializable(typeof(IPC.Client.General.UpdateWindowFocusInput), TypeInfoPropertyName = "IPCClientGeneralUpdateWindowFocusInput")]
+[JsonSerializable(typeof(IPC.Client.General.RunningApplicationsUpdateRequestInput), TypeInfoPropertyName = "IPCClientGeneralRunningApplicationsUpdateRequestInput")]
+[JsonSerializable(typeof(IPC.Client.General.NativeEvent), TypeInfoPropertyName = "IPCClientGeneralNativeEvent")]
+[JsonSerializable(typeof(IPC.Client.General.NativeEvent.DragAndDrop), TypeInfoPropertyName = "IPCClientGeneralNativeEventDragAndDrop")]
+[JsonSerializable(typeof(IPC.Client.General.NativeEvent.DragAndDrop.DropData), TypeInfoPropertyName = "IPCClientGeneralNativeEventDragAndDropDropData")]
 [JsonSerializable(typeof(GetDefaultApplicationRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersGetDefaultApplicationRequestHandlerInput")]
 [JsonSerializable(typeof(GetDefaultApplicationRequestHandler.Output), TypeInfoPropertyName = "IPCHandlersGetDefaultApplicationRequestHandlerOutput")]
 [JsonSerializable(typeof(GetAllApplicationsRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersGetAllApplicationsRequestHandlerInput")]
@@ -65,10 +97,6 @@ namespace Brireno;
 [JsonSerializable(typeof(IPC.Handlers.Applications.OpenRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersApplicationsOpenRequestHandlerInput")]
 [JsonSerializable(typeof(RunAsAdministratorRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersApplicationsRunAsAdministratorRequestHandlerInput")]
 [JsonSerializable(typeof(RevealRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersApplicationsRevealRequestHandlerInput")]
-[JsonSerializable(typeof(GetFileAppActionsRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersApplicationsGetFileAppActionsRequestHandlerInput")]
-[JsonSerializable(typeof(GetFileAppActionsRequestHandler.Output), TypeInfoPropertyName = "IPCHandlersApplicationsGetFileAppActionsRequestHandlerOutput")]
-[JsonSerializable(typeof(GetTextAppActionsRequestHandler.Output), TypeInfoPropertyName = "IPCHandlersApplicationsGetTextAppActionsRequestHandlerOutput")]
-[JsonSerializable(typeof(ExecuteAppActionRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersApplicationsExecuteAppActionRequestHandlerInput")]
 [JsonSerializable(typeof(IPC.Handlers.Clipboard.CopyFileRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersClipboardCopyFileRequestHandlerInput")]
 [JsonSerializable(typeof(PasteableEntry))]
 [JsonSerializable(typeof(PasteableItem))]
@@ -95,7 +123,6 @@ namespace Brireno;
 [JsonSerializable(typeof(SetAppearanceRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersBrirenoSetAppearanceRequestHandlerInput")]
 [JsonSerializable(typeof(SetCompactModeRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersBrirenoSetCompactModeRequestHandlerInput")]
 [JsonSerializable(typeof(ShowMainWindowRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersBrirenoShowMainWindowHandlerInput")]
-[JsonSerializable(typeof(UpdateUserRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersBrirenoUpdateUserRequestHandlerInput")]
 [JsonSerializable(typeof(PerformInstallUpdateRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersReleasesPerformInstallUpdateRequestHandlerInput")]
 [JsonSerializable(typeof(MenuBarItemRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersBrirenoToggleMenuBarItemHandlerInput")]
 [JsonSerializable(typeof(OpenAtLoginRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersBrirenoToggleOpenAtLoginHandlerInput")]
@@ -104,6 +131,10 @@ namespace Brireno;
 [JsonSerializable(typeof(StdinConfig))]
 [JsonSerializable(typeof(LegacyDatabaseEncryptionKeyData), TypeInfoPropertyName = "DatabaseEncryptionKeyData")]
 [JsonSerializable(typeof(VersionedData))]
+[JsonSerializable(typeof(AnonymousUserIdKey))]
+[JsonSerializable(typeof(MsStoreJustUpdatedKey))]
+[JsonSerializable(typeof(OnboardingCompletedKey))]
+[JsonSerializable(typeof(TosAcceptedKey))]
 [JsonSerializable(typeof(WebViewWindowAppearance))]
 [JsonSerializable(typeof(HandleOAuthCallbackParams))]
 [JsonSerializable(typeof(RecordKeyboardEventParams))]
@@ -113,6 +144,56 @@ namespace Brireno;
 [JsonSerializable(typeof(WebSocketBaseMessage))]
 [JsonSerializable(typeof(WebSocketClientMessage))]
 [JsonSerializable(typeof(LogEventData[]))]
+[JsonSerializable(typeof(IPC.Payload.Inbound.Response.DataContent), TypeInfoPropertyName = "IPCPayloadInboundResponseDataContent")]
+[JsonSerializable(typeof(IPC.Payload.Inbound.Response.ErrorContent), TypeInfoPropertyName = "IPCPayloadInboundResponseErrorContent")]
+[JsonSerializable(typeof(IPC.Payload.Inbound.Notification), TypeInfoPropertyName = "IPCPayloadInboundNotification")]
+[JsonSerializable(typeof(GetAllApplicationsForPathRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersApplicationsGetAllApplicationsForPathRequestHandlerInput")]
+[JsonSerializable(typeof(GetAllApplicationsForPathRequestHandler.Output), TypeInfoPropertyName = "IPCHandlersApplicationsGetAllApplicationsForPathRequestHandlerOutput")]
+[JsonSerializable(typeof(GetAllApplicationsForPathRequestHandler.AppItem), TypeInfoPropertyName = "IPCHandlersApplicationsGetAllApplicationsForPathRequestHandlerAppItem")]
+[JsonSerializable(typeof(List<GetAllApplicationsForPathRequestHandler.AppItem>), TypeInfoPropertyName = "IPCHandlersApplicationsGetAllApplicationsForPathRequestHandlerAppItemList")]
+[JsonSerializable(typeof(List<GetAllApplicationsRequestHandler.AppItem>), TypeInfoPropertyName = "IPCHandlersGetAllApplicationsRequestHandlerAppItemList")]
+[JsonSerializable(typeof(GetPathRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersApplicationsGetPathRequestHandlerInput")]
+[JsonSerializable(typeof(HideAppRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersApplicationsHideAppRequestHandlerInput")]
+[JsonSerializable(typeof(QuitAllRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersApplicationsQuitAllRequestHandlerInput")]
+[JsonSerializable(typeof(QuitAllRequestHandler.ExcludedApp), TypeInfoPropertyName = "IPCHandlersApplicationsQuitAllRequestHandlerExcludedApp")]
+[JsonSerializable(typeof(TerminateRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersApplicationsTerminateRequestHandlerInput")]
+[JsonSerializable(typeof(UninstallAppRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersApplicationsUninstallAppRequestHandlerInput")]
+[JsonSerializable(typeof(PerformOcrRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersClipboardPerformOcrRequestHandlerInput")]
+[JsonSerializable(typeof(ToggleAvailabilityRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersClipboardToggleAvailabilityRequestHandlerInput")]
+[JsonSerializable(typeof(IPC.Handlers.Debug.SimulateHostCrashRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersDebugSimulateHostCrashRequestHandlerInput")]
+[JsonSerializable(typeof(OpenInTerminalRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersFileSystemOpenInTerminalRequestHandlerInput")]
+[JsonSerializable(typeof(ShowSaveFileDialogRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersFileSystemShowSaveFileDialogRequestHandlerInput")]
+[JsonSerializable(typeof(ShowSaveFileDialogRequestHandler.Output), TypeInfoPropertyName = "IPCHandlersFileSystemShowSaveFileDialogRequestHandlerOutput")]
+[JsonSerializable(typeof(ToggleRecordingModeHandler.Input), TypeInfoPropertyName = "IPCHandlersHotkeyToggleRecordingModeHandlerInput")]
+[JsonSerializable(typeof(TurnVolumeDownRequestHandler.Output), TypeInfoPropertyName = "IPCHandlersMediaTurnVolumeDownRequestHandlerOutput")]
+[JsonSerializable(typeof(TurnVolumeUpRequestHandler.Output), TypeInfoPropertyName = "IPCHandlersMediaTurnVolumeUpRequestHandlerOutput")]
+[JsonSerializable(typeof(ConfettiRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersBrirenoConfettiRequestHandlerInput")]
+[JsonSerializable(typeof(OpenBrirenoCommandRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersBrirenoOpenBrirenoCommandRequestHandlerInput")]
+[JsonSerializable(typeof(PdfExtractionRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersBrirenoPdfExtractionRequestHandlerInput")]
+[JsonSerializable(typeof(PdfExtractionRequestHandler.Output), TypeInfoPropertyName = "IPCHandlersBrirenoPdfExtractionRequestHandlerOutput")]
+[JsonSerializable(typeof(ShowAiChatWindowRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersBrirenoShowAiChatWindowRequestHandlerInput")]
+[JsonSerializable(typeof(ShowSettingsWindowRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersBrirenoShowSettingsWindowRequestHandlerInput")]
+[JsonSerializable(typeof(CheckForMSStoreUpdateRequestHandler.Output), TypeInfoPropertyName = "IPCHandlersReleasesCheckForMSStoreUpdateRequestHandlerOutput")]
+[JsonSerializable(typeof(InstallMSStoreUpdateRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersReleasesInstallMSStoreUpdateRequestHandlerInput")]
+[JsonSerializable(typeof(KeepMainWindowVisibleOnResignKeyRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersSettingsKeepMainWindowVisibleOnResignKeyRequestHandlerInput")]
+[JsonSerializable(typeof(IPC.Handlers.Snippets.EnableAutoExpansionRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersSnippetsEnableAutoExpansionRequestHandlerInput")]
+[JsonSerializable(typeof(IPC.Handlers.Snippets.RegisterRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersSnippetsRegisterRequestHandlerInput")]
+[JsonSerializable(typeof(IPC.Handlers.Snippets.RemoveRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersSnippetsRemoveRequestHandlerInput")]
+[JsonSerializable(typeof(IPC.Handlers.Snippets.UpdateAutoExpansionConfigRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersSnippetsUpdateAutoExpansionConfigRequestHandlerInput")]
+[JsonSerializable(typeof(CanInstallMSStoreUpdatesInBackgroundRequestHandler.Output), TypeInfoPropertyName = "IPCHandlersSystemCanInstallMSStoreUpdatesInBackgroundRequestHandlerOutput")]
+[JsonSerializable(typeof(GetComputerSystemInfoRequestHandler.Output), TypeInfoPropertyName = "IPCHandlersSystemGetComputerSystemInfoRequestHandlerOutput")]
+[JsonSerializable(typeof(GetProcessMemoryUsageRequestHandler.Output), TypeInfoPropertyName = "IPCHandlersSystemGetProcessMemoryUsageRequestHandlerOutput")]
+[JsonSerializable(typeof(ToggleQuickLookPreviewRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersSystemToggleQuickLookPreviewRequestHandlerInput")]
+[JsonSerializable(typeof(IPC.Handlers.UserDefaults.DidChangeRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersUserDefaultsDidChangeRequestHandlerInput")]
+[JsonSerializable(typeof(IPC.Handlers.WindowManagement.Window), TypeInfoPropertyName = "IPCHandlersWindowManagementWindow")]
+[JsonSerializable(typeof(IPC.Handlers.WindowManagement.Window[]), TypeInfoPropertyName = "IPCHandlersWindowManagementWindowArray")]
+[JsonSerializable(typeof(IPC.Handlers.WindowManagement.Application), TypeInfoPropertyName = "IPCHandlersWindowManagementApplication")]
+[JsonSerializable(typeof(IPC.Handlers.WindowManagement.GetDesktopsRequestHandler.Desktop[]), TypeInfoPropertyName = "IPCHandlersWindowManagementGetDesktopsRequestHandlerDesktopArray")]
+[JsonSerializable(typeof(IPC.Handlers.WindowManagement.SetWindowBoundsRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersWindowManagementSetWindowBoundsRequestHandlerInput")]
+[JsonSerializable(typeof(object))]
+[JsonSerializable(typeof(bool))]
+[JsonSerializable(typeof(string))]
+[JsonSerializable(typeof(string[]))]
 internal partial class JsonContext : JsonSerializerContext
 {
 }

@@ -3,8 +3,8 @@ using System.Text.Json.Serialization;
 using Brireno.HostAPI.ClipboardHistory;
 using Brireno.IPC.Handlers.Applications;
 using Brireno.IPC.Handlers.Clipboard;
-using Brireno.IPC.Payload.Inbound;
-using Brireno.IPC.Payload.Inbound.Request;
+using static Brireno.IPC.Payload.Inbound;
+using static Brireno.IPC.Payload.Inbound.Request;
 
 namespace Brireno;
 

@@ -1,13 +1,9 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Text.Json.Serialization;
 using Brireno.IPC.Handlers;
-using Brireno.IPC.Payload.Inbound;
-using Brireno.IPC.Payload.Outbound;
-using Brireno.Services;
 using Brireno.Utils;
 using Serilog;
 using uniffi.xray_backend_coordinator;
-using uniffi.xray_backend_ffi;
 
 // ReSharper disable once CheckNamespace
 namespace Brireno;

@@ -38,6 +38,8 @@ static class Logging
 		
 		// Processor applied to every Sentry event before sending.
 		o.AddEventProcessor(new AggregateExceptionPreventer());
+		// Only host events pass, and SendToSentry (ILoggerSentryExtensions) decides over the level.
+		o.AddEventProcessor(new SentryEventFilter());
 	}
 
 	public static Logger Initialize(string logsDirectory, LogEventLevel logLevel, bool logToConsole)

@@ -15,13 +15,15 @@ using H.NotifyIcon.Core;
 using Microsoft.Web.WebView2.Core;
 using Microsoft.Web.WebView2.Wpf;
 using Brireno.IPC;
-using Brireno.IPC.Client;
+using static Brireno.IPC.Client;
 using Brireno.Utils;
+using Brireno.ViewModels;
 using Serilog;
 using Windows.Win32;
 using Windows.Win32.Foundation;
 using Windows.Win32.Graphics.Gdi;
 using Windows.Win32.UI.WindowsAndMessaging;
+using CsBindgen;
 
 namespace Brireno;
 
@@ -300,7 +302,7 @@ public sealed partial class MainWebViewWindow : WebViewWindow
 
     private MainWebViewWindowViewModel ViewModel { get; } = new();
 
-    internal MainWebViewWindow(DistributedTracingMetadata loadTracingMetadata) : base(WebViewIdentifier.Main, metadata: null, loadTracingMetadata: loadTracingMetadata)
+    internal MainWebViewWindow(DistributedTracingMetadata loadTracingMetadata) : base(WebViewIdentifier.Main, query: null, loadTracingMetadata: loadTracingMetadata)
     {
         DataContext = ViewModel;
         InitializeComponent();
@@ -621,7 +623,7 @@ public sealed partial class MainWebViewWindow : WebViewWindow
             {
                 try
                 {
-                    await IPC.Client.General.OpenBrirenoCommand(new IPC.Client.General.OpenBrirenoCommandInput(actionId: actionId), WebViewIdentifier.Main);
+                    await IPC.Client.General.OpenBrirenoCommand(new IPC.Client.General.OpenBrirenoCommandInput(id: actionId), WebViewIdentifier.Main);
                 }
                 catch (Exception e)
                 {
@@ -719,7 +721,7 @@ public sealed partial class MainWebViewWindow : WebViewWindow
                 // hidden, it is hidden again afterwards, in case expansion showed it.
                 bool needsHide = !App.Current.Dispatcher.Invoke(() => IsEffectivelyVisible);
                 var output = await IPC.Client.Snippets.ExpandSnippet(
-                    new Brireno.IPC.Client.Snippets.ExpandSnippetInput(keywordId: (int)snippetId),
+                    new Brireno.IPC.Client.Snippets.ExpandSnippetInput(snippetId: (int)snippetId),
                     WebViewIdentifier.Main
                 );
                 sw.Stop();
@@ -790,7 +792,7 @@ public sealed partial class MainWebViewWindow : WebViewWindow
         // This is reached from the constructor right after InitializeComponent, and may also run
         // before the tray icon exists.
         if (TrayIcon == null) return;
-        var isEffectivelyDark = Appearance == WebViewWindowAppearance.System ? App.Current.SystemThemeWatcher.IsDarkMode : Appearance == WebViewWindowAppearance.Dark;
+        var isEffectivelyDark = Appearance == WebViewWindowAppearance.Auto ? App.Current.SystemThemeWatcher.IsDarkMode : Appearance == WebViewWindowAppearance.Dark;
 
         // Update Context Menu based on theme
         // Find them the first time and cache them
@@ -798,6 +800,10 @@ public sealed partial class MainWebViewWindow : WebViewWindow
         {
             _darkModeMenu = (ContextMenu)FindResource("NotifyContextMenuDark");
             _lightModeMenu = (ContextMenu)FindResource("NotifyContextMenuLight");
+            // A ContextMenu does not inherit the window's DataContext, so the view model with the menu
+            // commands is handed on here.
+            _darkModeMenu.DataContext = ViewModel;
+            _lightModeMenu.DataContext = ViewModel;
         }
 
         TrayIcon!.ContextMenu = isEffectivelyDark ? _darkModeMenu : _lightModeMenu;
@@ -819,7 +825,7 @@ public sealed partial class MainWebViewWindow : WebViewWindow
         {
             // Paths that no longer exist are dropped, so the drop target only receives entries
             // present at drag time.
-            if (File.Exists(item) || Directory.Exists(item))
+            if (System.IO.File.Exists(item) || Directory.Exists(item))
             {
                 fileDropList.Add(item);
             }

@@ -4,12 +4,8 @@ using System.Text.Json.Serialization;
 using Brireno.IPC;
 using Brireno.IPC.Handlers;
 using Brireno.IPC.Payload;
-using Brireno.IPC.Payload.Inbound;
-using Brireno.IPC.Payload.Outbound;
-using Brireno.Services;
 using Brireno.Utils;
 using Serilog;
-using uniffi.xray_backend_ffi;
 using InboundRequestDestination = uniffi.xray_backend_coordinator.InboundRequestDestination;
 using LogLevel = uniffi.xray_backend_coordinator.LogLevel;
 using RequestException = uniffi.xray_backend_coordinator.RequestException;
@@ -54,7 +50,7 @@ internal class Backend : IBackend
             : JsonSerializer.SerializeToUtf8Bytes(input, JsonSerializerEx.DefaultOptions);
         
         var serializedResult = await Instance.Send(
-            uuid: null,
+            id: null,
             method,
             data: serializedInput,
             timeout: TimeoutForMethod(method)
@@ -95,7 +91,7 @@ internal class Backend : IBackend
     public Task Send<TInput>(string method, TInput input)
     {
         return Instance.Send(
-            uuid: null,
+            id: null,
             method,
             data: input == null ? [] : JsonSerializer.SerializeToUtf8Bytes(input, JsonSerializerEx.DefaultOptions),
             timeout: TimeoutForMethod(method)
@@ -148,11 +144,11 @@ internal class BackendEventHandler : uniffi.xray_backend_coordinator.EventHandle
         // There's no Disable log level, so we need an exhaustive switch default
         _backendLog.Write(level switch
         {
-            LogLevel.Fatal => Serilog.Events.LogEventLevel.Fatal,
-            LogLevel.Error => Serilog.Events.LogEventLevel.Error,
-            LogLevel.Warning => Serilog.Events.LogEventLevel.Warning,
-            LogLevel.Info => Serilog.Events.LogEventLevel.Information,
-            LogLevel.Debug => Serilog.Events.LogEventLevel.Debug,
+            LogLevel.OFF => Serilog.Events.LogEventLevel.Fatal,
+            LogLevel.ERROR => Serilog.Events.LogEventLevel.Error,
+            LogLevel.WARN => Serilog.Events.LogEventLevel.Warning,
+            LogLevel.INFO => Serilog.Events.LogEventLevel.Information,
+            LogLevel.DEBUG => Serilog.Events.LogEventLevel.Debug,
             _ => Serilog.Events.LogEventLevel.Verbose,
         }, SensitiveDataRedactor.Instance.Redact(message));
     }
@@ -166,10 +162,10 @@ internal class BackendEventHandler : uniffi.xray_backend_coordinator.EventHandle
 
     public async Task<byte[]> OnRequest(string? uuid, string method, InboundRequestDestination destination, byte[] data) {
         switch (destination) {
-            case InboundRequestDestination.BrowserExtension:
+            case InboundRequestDestination.WEB:
                 // Encode request for browser extension
                 IPC.Payload.Outbound.Request request = new(uuid!, method, RawJson.FromBytes(data));
-                string encodedRequest = request.Serialize(method: method, webViewIdentifier: WebViewIdentifier.Main); 
+                string encodedRequest = request.Serialize(method: method, identifier: WebViewIdentifier.Main); 
                 // Pass into web: send IPC request message over WebView2
                 return (await App.Current.Dispatcher.Invoke(async () =>
                 {
@@ -185,7 +181,7 @@ internal class BackendEventHandler : uniffi.xray_backend_coordinator.EventHandle
                         throw new RequestException.Other(ex.Message);
                     }
                 })).ToBytes();
-            case InboundRequestDestination.Host:
+            case InboundRequestDestination.ODE:
                 // Find handler and await it
                 if (Registry.TryGet(method, out var handler))
                 {
@@ -208,7 +204,7 @@ internal class BackendEventHandler : uniffi.xray_backend_coordinator.EventHandle
 
     public void OnNotification(string method, byte[] data) {
         IPC.Payload.Outbound.Notification notification = new(method, RawJson.FromBytes(data));
-        var encodedNotification = notification.Serialize(method: method, webViewIdentifier: WebViewIdentifier.Main);
+        var encodedNotification = notification.Serialize(method: method, identifier: WebViewIdentifier.Main);
         // Fire-and-forget onto the UI thread; if the app has no current instance the notification
         // is dropped.
         App.Current?.Dispatcher.InvokeAsync(async () =>

@@ -23,8 +23,8 @@ internal sealed class NodeBackend : IWebSocketBackend
     private static readonly WebSocketBackendSupervisorConfig _config = new WebSocketBackendSupervisorConfig
     {
         ContextName = "backend",
-        PortFilePath = Path.Combine(Paths.NodeSupport, "backend.port"),
-        PidFilePath = Path.Combine(Paths.NodeSupport, "backend.pid"),
+        PortFilePath = System.IO.Path.Combine(Paths.NodeSupport, "backend.port"),
+        PidFilePath = System.IO.Path.Combine(Paths.NodeSupport, "backend.pid"),
         BackendProcessNameToKill = "node",
     };
 
@@ -52,8 +52,8 @@ internal sealed class NodeBackend : IWebSocketBackend
         StartupTracer startupTracer,
         bool enableDiagnosticMode = false)
     {
-        _rootScriptPath = Path.GetFullPath(Paths.NodeRootScript);
-        _workingDirectory = Directory.GetParent(_rootScriptPath)?.FullName;
+        _rootScriptPath = System.IO.Path.GetFullPath(Paths.NodeRootScript);
+        _workingDirectory = System.IO.Directory.GetParent(_rootScriptPath)?.FullName;
         _anonymousUserId = appData.GetAnonymousUserId();
 
         _startupTracer = startupTracer;
@@ -123,14 +123,14 @@ internal sealed class NodeBackend : IWebSocketBackend
 
     Process IWebSocketBackend.Launch()
     {
-        var script = Path.QuotedIfNeeded(_rootScriptPath);
+        var script = Utils.Path.QuotedIfNeeded(_rootScriptPath);
 
         // Packaged builds run the node executable beside the root script; unpackaged builds reach
         // it through a relative path into the assets folder.
         var nodeFilePath = Msix.IsPackaged
-            ? Path.Combine(_workingDirectory, $"{_config.BackendProcessNameToKill}.exe")
+            ? System.IO.Path.Combine(_workingDirectory, $"{_config.BackendProcessNameToKill}.exe")
             // when in debug, look for the executable in the assets folder relative to the build
-            : Path.Combine(Path.GetFullPath("../../../../../../assets/backend"), $"{_config.BackendProcessNameToKill}.exe"); 
+            : System.IO.Path.Combine(System.IO.Path.GetFullPath("../../../../../../assets/backend"), $"{_config.BackendProcessNameToKill}.exe"); 
 
         var tracingMetadata = _startupTracer?.TracingMetadata;
         var nodeProcessStartInfo = new Process
@@ -191,7 +191,7 @@ internal sealed class NodeBackend : IWebSocketBackend
             ["OS_VERSION"] = $"{System.Environment.OSVersion.Version}",
             ["LC_ALL"] = GenerateBcp47LocaleString(),
             ["TZ"] = ianaTimeZone ?? TimeZoneInfo.Local.Id,
-            ["APPLICATION_CACHE_DIR"] = Path.Combine(Paths.BrirenoAppData, "caches"),
+            ["APPLICATION_CACHE_DIR"] = System.IO.Path.Combine(Paths.BrirenoAppData, "caches"),
             ["APPLICATION_SUPPORT_DIR"] = Paths.BrirenoAppData,
             ["APPLICATION_LOGS_DIR"] = Paths.BrirenoLogs,
             ["APPLICATION_PATH"] = Process.GetCurrentProcess().MainModule?.FileName ?? "",
@@ -250,13 +250,13 @@ internal sealed class NodeBackend : IWebSocketBackend
         // forgotten.
         if (_pathSyncPatchFile != null)
         {
-            File.Remove(_pathSyncPatchFile);
+            Utils.File.Remove(_pathSyncPatchFile);
             _pathSyncPatchFile = null;
         }
 
         // Mutual TLS: the client certificate proves the launcher's identity and the CA certificate
         // checks the backend's server certificate.
-        return WebSocket.ConnectToLocalMTLS(port, _clientCertificate, _caCertificate);
+        return Utils.WebSocket.ConnectToLocalMTLS(port, _clientCertificate, _caCertificate);
     }
 
     /// <summary>
@@ -343,7 +343,7 @@ internal sealed class NodeBackend : IWebSocketBackend
         Log.Information("Generating new database encryption key");
         
         // A new key is made only when neither a legacy nor a stored key exists.
-        databaseEncryptionKey = Random.String(Random.SymbolType.AlphaNumeric, 64);
+        databaseEncryptionKey = Utils.Random.String(Utils.Random.SymbolType.AlphaNumeric, 64);
         if (!appData.Creds.Set("BackendDBKey", databaseEncryptionKey))
         {
             Log.Warning("Failed to store database encryption key");

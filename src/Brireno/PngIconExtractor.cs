@@ -7,6 +7,7 @@ using Windows.Win32;
 using Windows.Win32.Foundation;
 using Windows.Win32.UI.Shell;
 using Serilog;
+using CsBindgen;
 
 namespace Brireno;
 

@@ -21,9 +21,9 @@ internal static class ProcessLauncher
         string? _workingDir = null;
         // A working directory is only set for an existing file given by absolute path. Relative
         // paths and folders fall back to the default.
-        if (File.Exists(path) && Path.IsPathRooted(path))
+        if (System.IO.File.Exists(path) && System.IO.Path.IsPathRooted(path))
         {
-            _workingDir = Path.GetDirectoryName(path);
+            _workingDir = System.IO.Path.GetDirectoryName(path);
         }
 
         string _explorer = "explorer.exe";
@@ -43,9 +43,9 @@ internal static class ProcessLauncher
     public static unsafe void RunWithNormalElevation(string path, string arguments)
     {
         string? _workingDir = null;
-        if (File.Exists(path) && Path.IsPathRooted(path))
+        if (System.IO.File.Exists(path) && System.IO.Path.IsPathRooted(path))
         {
-            _workingDir = Path.GetDirectoryName(path);
+            _workingDir = System.IO.Path.GetDirectoryName(path);
         }
 
         // Returns null when no shell is running, for example when Explorer has exited. Nothing is
@@ -117,9 +117,9 @@ internal static class ProcessLauncher
     public static void RunAsAdministrator(string path, string? args)
     {
         string? _workingDir = null;
-        if (File.Exists(path) && Path.IsPathRooted(path))
+        if (System.IO.File.Exists(path) && System.IO.Path.IsPathRooted(path))
         {
-            _workingDir = Path.GetDirectoryName(path);
+            _workingDir = System.IO.Path.GetDirectoryName(path);
         }
 
         // The runas verb needs ShellExecute, which is the default on .NET 8 here because

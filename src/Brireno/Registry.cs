@@ -17,6 +17,83 @@ internal class ThemeChangedEventArgs : EventArgs
     internal required bool IsDarkMode { get; init; }
 }
 
+/// <summary>
+/// Follows the app mode of Windows (Settings > Personalization > Colors), read from the registry
+/// value AppsUseLightTheme and watched through WMI. Needs no Application, so it can be built before
+/// one exists. Changed is raised on a WMI thread, and only when the mode really changes.
+/// </summary>
+internal class SystemThemeWatcher
+{
+    private const string PersonalizeKeyPath = @"Software\Microsoft\Windows\CurrentVersion\Themes\Personalize";
+    private const string AppsUseLightThemeValue = "AppsUseLightTheme";
+
+    private readonly object _eventLock = new();
+    private readonly ManagementEventWatcher? _watcher;
+    private bool _isDarkMode;
+
+    internal event EventHandler<ThemeChangedEventArgs>? Changed;
+
+    internal SystemThemeWatcher()
+    {
+        _isDarkMode = ReadIsDarkMode();
+
+        try
+        {
+            // WMI's registry events cannot watch HKEY_CURRENT_USER, so the user's hive is named by SID.
+            var sid = System.Security.Principal.WindowsIdentity.GetCurrent().User!.Value;
+            var keyPath = $@"{sid}\{PersonalizeKeyPath}".Replace(@"\", @"\\");
+            _watcher = new ManagementEventWatcher(new WqlEventQuery(
+                $"SELECT * FROM RegistryValueChangeEvent WHERE Hive = 'HKEY_USERS' AND KeyPath = '{keyPath}' AND ValueName = '{AppsUseLightThemeValue}'"));
+            _watcher.EventArrived += (_, _) => OnRegistryChanged();
+            _watcher.Start();
+        }
+        catch (Exception ex)
+        {
+            Log.Error(ex, "Couldn't watch the system theme, theme changes won't be followed");
+        }
+    }
+
+    internal bool IsDarkMode
+    {
+        get
+        {
+            lock (_eventLock)
+            {
+                return _isDarkMode;
+            }
+        }
+    }
+
+    private static bool ReadIsDarkMode()
+    {
+        using var key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(PersonalizeKeyPath);
+        // A missing value means the light mode.
+        return key?.GetValue(AppsUseLightThemeValue) is int appsUseLightTheme && appsUseLightTheme == 0;
+    }
+
+    private void OnRegistryChanged()
+    {
+        try
+        {
+            var isDarkMode = ReadIsDarkMode();
+            lock (_eventLock)
+            {
+                if (isDarkMode == _isDarkMode)
+                {
+                    return;
+                }
+                _isDarkMode = isDarkMode;
+            }
+
+            Changed?.Invoke(this, new ThemeChangedEventArgs { IsDarkMode = isDarkMode });
+        }
+        catch (Exception ex)
+        {
+            Log.Error(ex, "Error handling system theme change event");
+        }
+    }
+}
+
 internal class TextScaleWatcher : IDisposable
 {
     private readonly Windows.UI.ViewManagement.UISettings _uiSettings = new();

@@ -2,6 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
+using Brireno.ViewModels;
 
 namespace Brireno;
 
@@ -22,6 +23,7 @@ public partial class SettingsWebViewWindow : WebViewWindow
         InitializeComponent();
         UpdateTitleBarColor(App.Current.SystemThemeWatcher.IsDarkMode);
         App.Current.SystemThemeWatcher.Changed += SystemThemeWatcher_Changed;
+        Activated += WebViewWindow_Activated;
     }
 
     void SystemThemeWatcher_Changed(object? sender, ThemeChangedEventArgs e)
@@ -32,12 +34,12 @@ public partial class SettingsWebViewWindow : WebViewWindow
     }
 
     /// <summary>
-    /// An explicit Light or Dark appearance overrides the system flag; only System follows the
+    /// An explicit Light or Dark appearance overrides the system flag; only Auto follows the
     /// watcher.
     /// </summary>
     void UpdateTitleBarColor(bool isDarkMode)
     {
-        if (Appearance != WebViewWindowAppearance.System)
+        if (Appearance != WebViewWindowAppearance.Auto)
         {
             isDarkMode = Appearance == WebViewWindowAppearance.Dark;
         }

@@ -1,5 +1,6 @@
 using System.Threading.Tasks;
 using System;
+using System.IO;
 using System.Runtime.InteropServices;
 using System.Runtime.Versioning;
 using System.Security;

@@ -1,7 +1,6 @@
 using System.Net.Mime;
 using Brireno.Utils;
 using uniffi.xray_backend_coordinator;
-using Brireno.IPC.Payload.Inbound;
 
 namespace Brireno;
 

@@ -5,7 +5,7 @@ using System.Windows;
 
 namespace Brireno;
 
-public class WebSocketBridge
+public partial class WebSocketBridge
 {
     /// <summary>
     /// Unknown properties are ignored, so this reads only type from any message.

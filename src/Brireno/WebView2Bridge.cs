@@ -7,7 +7,7 @@ using Brireno.IPC.Handlers;
 using System.Text.Json;
 using Microsoft.Web.WebView2.Core;
 using Brireno.IPC.Payload;
-using Brireno.IPC.Payload.Outbound;
+using static Brireno.IPC.Payload.Outbound;
 using uniffi.xray_backend_coordinator;
 
 namespace Brireno
@@ -16,7 +16,7 @@ namespace Brireno
     /// Pairs outgoing requests with the page's replies by id, and routes requests from the page to
     /// host handlers or the backend. Meant to be used on the UI thread.
     /// </summary>
-    public class WebView2Bridge
+    public partial class WebView2Bridge
     {
         private readonly CoreWebView2 _coreWebView;
         private readonly WebViewWindow _hostWindow;

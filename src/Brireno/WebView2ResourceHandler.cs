@@ -5,6 +5,7 @@ using System.Windows;
 using Microsoft.Web.WebView2.Core;
 using Serilog;
 using Windows.Win32.Foundation;
+using CsBindgen;
 
 namespace Brireno;
 

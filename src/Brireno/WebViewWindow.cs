@@ -13,6 +13,7 @@ using System.Windows.Media;
 using Microsoft.Web.WebView2.Core;
 using Brireno.IPC;
 using Brireno.Utils;
+using Brireno.ViewModels;
 using Serilog;
 using Windows.Win32;
 using Windows.Win32.Foundation;
@@ -23,6 +24,7 @@ using Wpf.Ui.Appearance;
 using Wpf.Ui.Controls;
 using Application = System.Windows.Application;
 using WebViewIdentifier = Brireno.IPC.WebViewIdentifier;
+using CsBindgen;
 
 namespace Brireno;
 
@@ -518,7 +520,7 @@ public abstract class WebViewWindow : Window
         _bridge.SendForwardedIPCNotification(encodedNotification);
     }
 
-    public async Task<Payload.RawJson?> SendForwardedIPCRequest(string id, string encodedRequest)
+    public async Task<IPC.Payload.RawJson> SendForwardedIPCRequest(string id, string encodedRequest)
     {
         Assert.OnUIThread();
         await _frontendReadyTcs.Task;
@@ -974,7 +976,7 @@ public abstract class WebViewWindow : Window
         {
             var window = new HUDWindow(
                 new HUDWindow.Parameters(uri),
-                parent: this
+                parentWindow: this
             );
             // Shown and then hidden at once so its HWND and WebView are created; it stays hidden
             // until the caller decides to show it.
@@ -1086,6 +1088,14 @@ public abstract class WebViewWindow : Window
             _appearance = value;
             OnAppearanceChanged();
         }
+    }
+
+    /// <summary>
+    /// Applies the theme again from WindowTheme, or else from Appearance and the system setting.
+    /// </summary>
+    protected internal void UpdateWPFUITheme()
+    {
+        UpdateWPFUITheme(Appearance == WebViewWindowAppearance.Auto ? App.Current.SystemThemeWatcher.IsDarkMode : Appearance == WebViewWindowAppearance.Dark);
     }
 
     protected internal void UpdateWPFUITheme(bool darkMode)

@@ -26,7 +26,7 @@ internal static class WebViewWindowHelperScripts
                 window.sentry = {
                     dsn: '{{Secrets.SentryWindowsDsn}}',
                     enabled: {{ToJsBool(!BuildEnvironment.DisableSentry)}},
-                    distribution: '{{CommitInfo.Hash}}',
+                    distribution: '{{BuildEnvironment.CommitHash}}',
                     userId: '{{App.Current.AnonymousUserId}}',
                     browserVersion: '{{browserVersion}}',
                     redaction: {

@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Interop;
 using Microsoft.Web.WebView2.Wpf;
 using Brireno.IPC;
+using Brireno.ViewModels;
 using Serilog;
 using Windows.Win32;
 using Windows.Win32.Foundation;
@@ -10,6 +11,7 @@ using Windows.Win32.Graphics.Gdi;
 using Windows.Win32.UI.WindowsAndMessaging;
 using Wpf.Ui.Appearance;
 using Wpf.Ui.Controls;
+using CsBindgen;
 
 namespace Brireno;
 
@@ -155,15 +157,15 @@ public partial class WelcomeWebViewWindow : WebViewWindow
         }
 
         var appearance = App.Current.BrirenoWindow.Appearance;
-        // && binds tighter than ||, so the result is dark when the appearance is System and the OS
+        // && binds tighter than ||, so the result is dark when the appearance is Auto and the OS
         // is dark, or when the appearance is Dark.
-        var isDarkMode = appearance == WebViewWindowAppearance.System && App.Current.SystemThemeWatcher.IsDarkMode ||
+        var isDarkMode = appearance == WebViewWindowAppearance.Auto && App.Current.SystemThemeWatcher.IsDarkMode ||
                          appearance == WebViewWindowAppearance.Dark;
 
         App.Current.BrirenoWindow.UpdateWPFUITheme(isDarkMode);
         Log.Information("WelcomeWebViewWindow.OnClosed, restoring theme: {Theme}", appearance);
 
-        if (appearance == WebViewWindowAppearance.System)
+        if (appearance == WebViewWindowAppearance.Auto)
         {
             UpdateWPFUITheme(App.Current.SystemThemeWatcher.IsDarkMode);
         }

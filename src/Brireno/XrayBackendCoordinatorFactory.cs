@@ -1,3 +1,5 @@
+using System.IO;
+
 namespace Brireno;
 
 internal static class XrayBackendCoordinatorFactory
@@ -21,7 +23,7 @@ internal static class XrayBackendCoordinatorFactory
             new uniffi.xray_backend_coordinator.Config(
                 nodePath,
                 GetArgs(packageDir),
-                NodeBackend.MakeEnvironment(appData.GetAnonymousUserId(), enableDiagnosticMode: enableDiagnosticMode),
+                NodeBackend.MakeEnvironment(appData.GetAnonymousUserId(), useWebSocketForTransport: false, distributedMetadata: null, enableDiagnosticMode: enableDiagnosticMode),
                 Path.Combine(Utils.Paths.NodeSupport, "backend.pid"),
                 new uniffi.xray_backend_coordinator.Secrets(
                     NodeBackend.ObtainDatabaseEncryptionKey(appData),
@@ -29,12 +31,12 @@ internal static class XrayBackendCoordinatorFactory
                 startupTracer?.TracingMetadata is { } tm
                     ? new uniffi.xray_backend_coordinator.DistributedTracingMetadata(tm.TraceId, tm.Baggage)
                     : null,
-                InitTimeout: TimeSpan.FromMinutes(5),
-                HandshakeTimeout: TimeSpan.FromSeconds(30),
-                OrphanPollTimeout: TimeSpan.FromSeconds(10),
-                RelaunchDelay: TimeSpan.FromSeconds(5),
-                MaxRelaunchAttempts: (uint)WebSocketBackendSupervisor.MaxRelaunchAttempts,
-                FallbackToLegacyDelay: TimeSpan.FromSeconds(10)),
+                startupTimeout: TimeSpan.FromMinutes(5),
+                requestTimeout: TimeSpan.FromSeconds(30),
+                shutdownTimeout: TimeSpan.FromSeconds(10),
+                startupTimeoutExtension: TimeSpan.FromSeconds(5),
+                maxRestartAttempt: (uint)WebSocketBackendSupervisor.MaxRelaunchAttempts,
+                maxRestartAttemptDuration: TimeSpan.FromSeconds(10)),
             eventHandler);
     }
 

@@ -5,9 +5,10 @@ using System.Threading.Tasks;
 
 using Microsoft.Win32;
 using Brireno.IPC;
-using Brireno.IPC.Client;
+using static Brireno.IPC.Client;
 using Serilog;
 using Windows.Win32.Foundation;
+using CsBindgen;
 
 namespace Brireno.HostAPI;
 
@@ -61,7 +62,7 @@ internal class ControlPanelItemsDiscovery : IWebView2ResourceProvider
         CplItems = items.ToDictionary(x => x.ClsId);
         // The index is updated after CplItems is assigned, so icon lookups that follow indexing
         // can already find each item.
-        await Indexer.UpdateOrPrepopulate(ConvertToIndexEntries(items));
+        await Indexer.UpdateOrPrepopulate(ConvertToIndexEntries(items), []);
     }
 
     public static Dictionary<string, ControlPanelItem> CplItems { get; set; } = new();
@@ -139,8 +140,9 @@ internal class ControlPanelItemsDiscovery : IWebView2ResourceProvider
 
     public async Task<IWebView2ResourceProvider.Image> TryObtainImageResourceAsync(string imagePath, SIZE? size)
     {
-        // imagePath is looked up as a CLSID key, so only exact CLSID strings resolve to an icon.
-        if (!CplItems.TryGetValue(imagePath, out var cplItem)) return null;
+        // The web view asks for the item's index path, so the item is found by that path.
+        var cplItem = CplItems.Values.FirstOrDefault(x => IndexPathPrefix + $"{x.Category}/{x.DisplayName}" == imagePath);
+        if (cplItem.ClsId is null) return null;
 
         if (!string.IsNullOrEmpty(cplItem.IconPath))
         {
@@ -195,6 +197,7 @@ internal class Provider
 		AppDiscoveryService = new Brireno.HostAPI.AppDiscovery.Service(enableDiagnosticMode);
 		webViewCustomResourceHandler.AddResourceProvider(AppDiscoveryService.MakeIconImageProvider());
 		webViewCustomResourceHandler.AddResourceProvider(SystemPreferencesDiscoveryService);
+		webViewCustomResourceHandler.AddResourceProvider(_controlPanelDiscoveryService);
 	}
 
 	internal void Discover()
@@ -207,6 +210,7 @@ internal class Provider
             List<Task> discoveryTasks =
                 [
                     SystemPreferencesDiscovery.DiscoverAndPopulateIndex(),
+                    ControlPanelItemsDiscovery.DiscoverAndPopulateIndex(),
                     AppDiscoveryService.Discover(),
                 ];
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Brireno.IPC.Client;
+using static Brireno.IPC.Client;
 using Brireno.Utils;
 
 namespace Brireno.HostAPI;
@@ -35,7 +35,7 @@ internal class SystemPreferencesDiscovery : IWebView2ResourceProvider
         // Slicing assumes imagePath is at least as long as IndexPathPrefix. A shorter string
         // throws instead of returning null, because no StartsWith check runs here as it does in
         // GetPathFromIndex.
-        if (!SettingsLinksByDisplayName.TryGetValue(imagePath[IndexPathPrefix.Length..], out PreferencesAnchor? entry))
+        if (!SettingsLinksByDisplayName.TryGetValue(imagePath[IndexPathPrefix.Length..], out PreferencesAnchor entry))
             return null;
 
         // The icon name becomes part of the embedded resource name, e.g.
@@ -54,7 +54,7 @@ internal class SystemPreferencesDiscovery : IWebView2ResourceProvider
     {
         // User navigated to system preference indexed entry.
         if (path.StartsWith(IndexPathPrefix))
-            return SettingsLinksByDisplayName.TryGetValue(path[IndexPathPrefix.Length..], out PreferencesAnchor? entry) ? entry.Uri : null;
+            return SettingsLinksByDisplayName.TryGetValue(path[IndexPathPrefix.Length..], out PreferencesAnchor entry) ? entry.Uri : null;
 
         // Not a system preference entry.
         return null;

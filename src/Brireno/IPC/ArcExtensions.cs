@@ -1,5 +1,5 @@
 using System;
-using Brireno.Client.Settings;
+using static Brireno.IPC.Client.Settings;
 
 namespace Brireno.IPC;
 

@@ -1,7 +1,6 @@
 using System.Text.Json.Serialization;
 using Brireno.Utils;
 using Serilog;
-using WebSocketMessage;
 
 namespace Brireno.IPC;
 

@@ -14,7 +14,7 @@ internal static class HandlersSourceExtension
         // App window properties must only be read on the UI thread.
         Assert.OnUIThread();
 
-        var window = source switch
+        WebViewWindow? window = source switch
         {
             Source.Main => App.Current.BrirenoWindow,
             Source.Ai => App.Current.AiChatWindow,

@@ -13,7 +13,7 @@ internal static class WebViewDestinationExtension
         // Window properties on App.Current must only be read on the UI thread.
         Assert.OnUIThread();
 
-        var window = identifier switch
+        WebViewWindow? window = identifier switch
         {
             WebViewIdentifier.Main => App.Current.BrirenoWindow,
             WebViewIdentifier.Ai => App.Current.AiChatWindow,

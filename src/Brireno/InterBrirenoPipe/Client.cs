@@ -1,5 +1,7 @@
+using System.IO;
 using System.IO.Pipes;
 using System.Text.Json;
+using Serilog;
 
 namespace Brireno.InterBrirenoPipe;
 

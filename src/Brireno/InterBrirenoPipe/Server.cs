@@ -1,5 +1,8 @@
+using System.IO;
 using System.IO.Pipes;
 using System.Text.Json;
+using Serilog;
+using IDisposableGenerator;
 
 namespace Brireno.InterBrirenoPipe;
 

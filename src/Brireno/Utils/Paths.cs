@@ -1,10 +1,12 @@
 using System.Windows;
+using System.IO;
+using Serilog;
 
 namespace Brireno.Utils;
 
 static class Paths
 {
-	static internal string PowerShell => System.IO.Path.Combine(Environment.SystemDirectory, "WindowsPowerShell\\v1.0\\powershell.exe");
+	static internal string PowerShell => System.IO.Path.Combine(System.Environment.SystemDirectory, "WindowsPowerShell\\v1.0\\powershell.exe");
 
 	/// <summary>
 	/// An unpackaged run climbs six folders from the working directory to reach the shared assets
@@ -46,7 +48,7 @@ static class Paths
 		FrontendSettingsWindow = FrontendWindowPath("settings-window");
 		FrontendWelcomeWindow = FrontendWindowPath("welcome-window");
 
-		var localApplicationData = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+		var localApplicationData = System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData);
 
 		NodeRootScript = Msix.IsPackaged ? System.IO.Path.GetFullPath("backend/index.mjs") : System.IO.Path.GetFullPath("../../../../../../assets/backend/index.mjs");
 
@@ -79,7 +81,7 @@ static class Paths
 		{
 			MessageBox.Show("Couldn't create required folders: " + e.Message + "\n\nBrireno will shutdown.\n", "Fatal error", MessageBoxButton.OK, MessageBoxImage.Error);
 			Log.Fatal(e, "Failed to create required directories");
-			Environment.Exit(1);
+			System.Environment.Exit(1);
 		}
 	}
 }

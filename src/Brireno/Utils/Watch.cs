@@ -8,13 +8,13 @@ static class Watch
 
 		while (DateTime.UtcNow - startTime < timeout)
 		{
-			if (File.Exists(path))
+			if (System.IO.File.Exists(path))
 			{
 				try
 				{
 					// A partly written or non-numeric file throws or gives zero; both are ignored
 					// and checked again after 100 ms.
-					var maybePort = int.Parse(await File.ReadAllTextAsync(path));
+					var maybePort = int.Parse(await System.IO.File.ReadAllTextAsync(path));
 					if (maybePort > 0)
 					{
 						return maybePort;
@@ -26,7 +26,7 @@ static class Watch
 		}
 
 		// Throws rather than returning a value, so a caller cannot mistake a timeout for a port.
-		throw new IOException("Port file wasn't detected after timeout");
+		throw new System.IO.IOException("Port file wasn't detected after timeout");
 	}
 
 	public static async Task<bool> AwaitFileAsync(string path, TimeSpan timeout)
@@ -35,7 +35,7 @@ static class Watch
 
 		while (DateTime.UtcNow - startTime < timeout)
 		{
-			if (File.Exists(path))
+			if (System.IO.File.Exists(path))
 			{
 				return true;
 			}

@@ -3,7 +3,6 @@ using System.Collections.Concurrent;
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks.Sources;
-using Uniffi.Lib;
 namespace uniffi.xray_backend_coordinator {
 /**
  * Typealiases for FFI types that differ when External bindgen

@@ -111,6 +111,11 @@ namespace uniffi.xray_backend_coordinator {
         public Coordinator(IntPtr pointer) {
             this.pointer = pointer;
         }
+        public Coordinator(Config @config, EventHandler @eventHandler) :
+            this(
+            _UniffiHelpers.RustCall( (ref UniffiRustCallStatus _status) =>
+    _UniFFILib.uniffi_xray_backend_coordinator_fn_constructor_coordinator_new(FfiConverterTypeConfig.INSTANCE.Lower(@config), FfiConverterTypeEventHandler.INSTANCE.Lower(@eventHandler), ref _status)
+)) {}
 
         /// <summary>
         /// Backstop for when Dispose was never called. Because of the exchange in Destroy, a later

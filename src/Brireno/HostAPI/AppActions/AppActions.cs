@@ -2,6 +2,8 @@ using Brireno.Utils;
 using System;
 using System.Collections.Generic;
 using System.IO;
+using File = System.IO.File;
+using Path = System.IO.Path;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Threading.Tasks;
@@ -110,7 +112,7 @@ internal static class AppActions
 
     public static List<AppAction> GetFileActions(string path)
     {
-        if (!IsSupported || !File.Exists(path))
+        if (!IsSupported || !System.IO.File.Exists(path))
             return [];
 
         var extension = Path.GetExtension(path);

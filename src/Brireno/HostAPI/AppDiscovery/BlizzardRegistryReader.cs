@@ -116,11 +116,11 @@ internal static class BlizzardRegistryReader
                     var id = ApplicationId.CreateForShortcut(executablePath, string.Empty);
 
                     var asset = new CollectedWin32(
-                        displayName: displayName,
-                        absoluteExecutablePath: executablePath,
-                        id: id,
-                        kind: ApplicationKind.Game,
-                        publisher: "Blizzard Entertainment"
+                        DisplayName: displayName,
+                        ExecutablePath: executablePath,
+                        Id: id,
+                        Kind: ApplicationKind.Game,
+                        Publisher: "Blizzard Entertainment"
                     );
 
                     assets.Add(new CollectedGameWithIconPaths<CollectedWin32>(asset, new[] { executablePath, launcherPath }));

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Path = System.IO.Path;
 using System.Threading.Tasks;
 using Brireno.Utils;
 using AppListEntry = Windows.ApplicationModel.Core.AppListEntry;
@@ -35,7 +36,7 @@ internal sealed record CollectedMsix(
 
     internal override void RunAsAdministrator()
     {
-        Application.RunAsAdministrator(DisplayName, InstalledPath, App);
+        MsixAdministratorLauncher.RunAsAdministrator(DisplayName, InstalledPath, App);
     }
 
     /// <summary>

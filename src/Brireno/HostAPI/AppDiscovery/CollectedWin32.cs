@@ -1,4 +1,5 @@
 using Brireno.Utils;
+using CsBindgen;
 
 namespace Brireno.HostAPI.AppDiscovery;
 

@@ -22,11 +22,9 @@ internal static class GOGLauncherBuilder
 
         foreach (var alreadyCollectedApp in alreadyCollected)
         {
-            alreadyCollectedApp.Kind = ApplicationKind.Game;
-            alreadyCollectedApp.Publisher = "GOG";
             // Existing entries are replaced so their kind and publisher change even when they were
             // found by another collector.
-            repository.Replace(alreadyCollectedApp);
+            repository.Replace(alreadyCollectedApp with { Kind = ApplicationKind.Game, Publisher = "GOG" });
         }
 
         // Contains relies on newItems holding the same instances taken from installedGames.

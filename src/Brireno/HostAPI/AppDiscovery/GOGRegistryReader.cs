@@ -64,11 +64,11 @@ internal static class GOGRegistryReader
                     // same Id across scans.
                     var appId = ApplicationId.CreateForShortcut(exePath, string.Empty);
                     var collected = new CollectedWin32(
-                        displayName: displayName,
-                        executablePath: exePath,
-                        id: appId,
-                        kind: ApplicationKind.Game,
-                        publisher: "GOG");
+                        DisplayName: displayName,
+                        ExecutablePath: exePath,
+                        Id: appId,
+                        Kind: ApplicationKind.Game,
+                        Publisher: "GOG");
 
                     results.Add(new CollectedGameWithIconPaths<CollectedWin32>(
                         collected,

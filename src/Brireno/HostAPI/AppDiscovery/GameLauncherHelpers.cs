@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
+using CsBindgen;
 
 namespace Brireno.HostAPI.AppDiscovery;
 

@@ -163,11 +163,11 @@ internal static class ItchDatabaseReader
 
                     // Create CollectedWin32 with itch.io publisher
                     var payload = new CollectedWin32(
-                        displayName: game.Title,
-                        launchPath: launchPath,
-                        appId: appId,
-                        kind: ApplicationKind.Game,
-                        publisher: "itch"
+                        DisplayName: game.Title,
+                        ExecutablePath: launchPath,
+                        Id: appId,
+                        Kind: ApplicationKind.Game,
+                        Publisher: "itch"
                     );
 
                     // Icon paths: game executable first, then itch.io launcher

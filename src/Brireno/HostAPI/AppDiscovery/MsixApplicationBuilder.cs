@@ -1,4 +1,4 @@
-using IconStorage;
+using Icon = Brireno.HostAPI.AppDiscovery.IconStorage.Icon;
 using System.IO;
 using System.Xml;
 using System.Xml.XPath;
@@ -159,7 +159,7 @@ internal static class MsixApplicationBuilder
             pwaApp,
             package.Id.FamilyName,
             ApplicationKind.Application,
-            keywords: null);
+            Publisher: null);
 
         // The 48x48 box snaps to the supported size 48, so the first lookups try names like
         // "Logo.targetsize-48...".

@@ -1,5 +1,5 @@
 using IDisposableGenerator;
-using IconStorage;
+using Icon = Brireno.HostAPI.AppDiscovery.IconStorage.Icon;
 using Brireno.Utils;
 using System.Windows;
 using Windows.ApplicationModel;

@@ -1,4 +1,4 @@
-using IconStorage;
+using Icon = Brireno.HostAPI.AppDiscovery.IconStorage.Icon;
 
 namespace Brireno.HostAPI.AppDiscovery;
 

@@ -1,9 +1,7 @@
 namespace Brireno.HostAPI.AppDiscovery;
 
-using static Brireno.HostAPI.AppDiscovery.Win32.Native;
 using Serilog;
 using Windows.Win32.Foundation;
-using static Windows.Win32.PInvoke;
 using System.Text.Json;
 
 /// <summary>

@@ -1,10 +1,11 @@
 using Brireno.IPC;
-using Brireno.IPC.Client;
+using static Brireno.IPC.Client;
 using Brireno.Utils;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using Path = System.IO.Path;
 using System.Linq;
 using System.Threading.Tasks;
 
@@ -68,8 +69,8 @@ internal partial class Service
             
             // Applications that live directly in the Windows or System directory are skipped.
             // Otherwise any process started from those folders would be credited to them.
-            if (Environment.SystemDirectory.Equals(appDirectory, StringComparison.OrdinalIgnoreCase) 
-                || Environment.GetFolderPath(Environment.SpecialFolder.Windows).Equals(appDirectory, StringComparison.OrdinalIgnoreCase))
+            if (System.Environment.SystemDirectory.Equals(appDirectory, StringComparison.OrdinalIgnoreCase) 
+                || System.Environment.GetFolderPath(System.Environment.SpecialFolder.Windows).Equals(appDirectory, StringComparison.OrdinalIgnoreCase))
                 continue;
             
             if (!executablePath.StartsWith(appDirectory, StringComparison.OrdinalIgnoreCase))
@@ -258,7 +259,7 @@ internal partial class Service
         
         try
         {
-            IPC.Client.General.RunningApplicationsUpdate(new IPC.Client.General.RunningApplicationsUpdateRequestInput(runningApps, force: true), WebViewIdentifier.Main);
+            IPC.Client.General.RunningApplicationsUpdate(new IPC.Client.General.RunningApplicationsUpdateRequestInput(runningApps, showIndicators: true), WebViewIdentifier.Main);
             // The snapshot is updated only after a successful send. If the send fails, the next
             // tick sees a difference again and retries.
             lastRunningApplications = currentRunningApplications;
@@ -274,7 +275,7 @@ internal partial class Service
         // Processes whose full path can't be resolved are dropped. Each remaining path goes
         // through the directory matching above, which may scan every application.
         return Process.GetProcesses()
-            .Select(process => ((uint)process.Id).GetFullPath())
+            .Select(process => ProcessExtensions.GetFullPath((uint)process.Id))
             .Where(s => !string.IsNullOrEmpty(s))
             .ToList()
             .Select(path =>

@@ -7,8 +7,8 @@ using Windows.Win32.Foundation;
 using Windows.Win32.Storage.FileSystem;
 using Windows.Win32.System.Com;
 using Windows.Win32.UI.Shell;
-using Brireno.HostAPI.Icons;
 using Serilog;
+using CsBindgen;
 using static Brireno.Utils.SpanStringUtils;
 
 namespace Brireno.HostAPI.AppDiscovery;
@@ -227,7 +227,7 @@ internal static class ShortcutApplicationBuilder
                 id,
                 pwaApp,
                 ApplicationKind.Application,
-                FriendlyName: null);
+                Publisher: null);
 
             // Capture variables for lambda
             var capturedIconPath = iconFile;
@@ -237,14 +237,14 @@ internal static class ShortcutApplicationBuilder
             // dispatches to an STA thread itself rather than relying on the worker's apartment.
             return (applicationId, () =>
             {
-                var png = STACOMDispatcher.InvokeOnSTA(() => PngIconExtractor.FromBinary(capturedIconPath, iconIndex: capturedIconIndex));
+                var png = STACOMDispatcher.InvokeOnSTA(() => PngIconExtractor.FromBinary(capturedIconPath, iconLocation: capturedIconIndex));
                 if (png is null || png.Length == 0)
                 {
                     Log.Verbose("Failed to extract icon from '{Path}' [link: {LinkPath}]", capturedIconPath, linkPath);
                     return null;
                 }
 
-                return new IconStorage.Icon(Png: png);
+                return new IconStorage.Icon(lightIcon: png);
             });
         }
         catch (Exception ex)
@@ -329,14 +329,14 @@ internal static class ShortcutApplicationBuilder
 
         return (appLink, () =>
         {
-            var png = STACOMDispatcher.InvokeOnSTA(() => PngIconExtractor.FromBinary(capturedIconFile, iconIndex: capturedIconIndex));
+            var png = STACOMDispatcher.InvokeOnSTA(() => PngIconExtractor.FromBinary(capturedIconFile, iconLocation: capturedIconIndex));
             if (png is null || png.Length == 0)
             {
                 Log.Verbose("Failed to extract icon from '{Path}' [link: {LinkPath}]", capturedIconFile, linkPath);
                 return null;
             }
 
-            return new IconStorage.Icon(Png: png);
+            return new IconStorage.Icon(lightIcon: png);
         });
     }
 
@@ -418,7 +418,7 @@ internal static class ShortcutApplicationBuilder
                 byte[]? png = null;
                 // Each fallback runs only if the previous one returned null. A zero-length result
                 // from the first attempt stops the chain and is rejected at the end.
-                png = STACOMDispatcher.InvokeOnSTA(() => PngIconExtractor.FromBinary(capturedAppRefPath, iconIndex: 0));
+                png = STACOMDispatcher.InvokeOnSTA(() => PngIconExtractor.FromBinary(capturedAppRefPath, iconLocation: 0));
 
                 if (png is null)
                 {
@@ -451,7 +451,7 @@ internal static class ShortcutApplicationBuilder
                         string? exePath = Brireno.Utils.File.EnumerateFilesEx(clickOnceStoreRoot, exeName, maxDepth: 3).FirstOrDefault();
                         if (!string.IsNullOrEmpty(exePath))
                         {
-                            png = STACOMDispatcher.InvokeOnSTA(() => PngIconExtractor.FromBinary(exePath, iconIndex: 0));
+                            png = STACOMDispatcher.InvokeOnSTA(() => PngIconExtractor.FromBinary(exePath, iconLocation: 0));
                         }
                     }
                 }
@@ -462,7 +462,7 @@ internal static class ShortcutApplicationBuilder
                     return null;
                 }
 
-                return new IconStorage.Icon(Png: png);
+                return new IconStorage.Icon(lightIcon: png);
             });
         }
         catch (Exception ex)

@@ -1,5 +1,4 @@
 using System.Diagnostics;
-using Brireno.HostAPI.Icons;
 using Serilog;
 using Windows.Win32;
 using Windows.Win32.System.Com;

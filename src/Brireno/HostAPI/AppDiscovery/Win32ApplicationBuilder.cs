@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using File = System.IO.File;
+using Path = System.IO.Path;
 using JetBrains.Annotations;
 using Serilog;
 using Brireno.Utils;
@@ -16,7 +18,7 @@ internal class Win32ApplicationBuilder
     [CanBeNull]
     internal static (CollectedWin32, Func<IconStorage.Icon?>)? CollectedApplicationAtPath(string displayName, string path)
     {
-        if (!File.Exists(path))
+        if (!System.IO.File.Exists(path))
         {
             Log.Error("Unable to load application {Name} at {Path}", displayName, path);
             return null;
@@ -55,7 +57,7 @@ internal class Win32ApplicationBuilder
     [CanBeNull]
     internal static (CollectedWin32, Func<IconStorage.Icon?>)? ControlPanel()
     {
-        return CollectedApplicationAtPath("Control Panel", Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.SystemX86), "control.exe"));
+        return CollectedApplicationAtPath("Control Panel", Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.SystemX86), "control.exe"));
     }
 
 }

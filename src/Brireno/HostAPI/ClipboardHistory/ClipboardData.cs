@@ -15,7 +15,8 @@ internal class ClipboardData
     {
         text,
         blob,
-        url
+        url,
+        fileUrl
     }
 
     internal sealed record HostClipboardItemRepresentation(

@@ -1,7 +1,5 @@
 namespace Brireno.IPC.Handlers;
 
-using System;
-
 /// <summary>
 /// Marks a given handler for registration in the DI resolver at IPC server startup.
 ///

@@ -1,7 +1,5 @@
 namespace Brireno.IPC.Handlers;
 
-using System.Threading.Tasks;
-
 /// <summary>
 /// Handler that takes neither input nor output; only the source is passed in.
 /// </summary>

@@ -1,7 +1,5 @@
 namespace Brireno.IPC.Handlers;
 
-using System.Threading.Tasks;
-
 /// <summary>
 /// Handler that receives input and returns output; Method gives the name it is dispatched by.
 /// </summary>

@@ -1,7 +1,5 @@
 namespace Brireno.IPC.Handlers;
 
-using System.Threading.Tasks;
-
 /// <summary>
 /// Handler that takes no input and returns output.
 /// </summary>

@@ -115,7 +115,7 @@ namespace Brireno.IPC.Handlers
 				RequestHandler.FromInput<Brireno.ConfettiRequestHandler, Source, Brireno.ConfettiRequestHandler.Input>(),
 				RequestHandler.From<Brireno.CopyLogFilesRequestHandler, Source>(),
 				RequestHandler.FromInput<Brireno.DragStartRequestHandler, Source, Brireno.DragStartRequestHandler.Input>(),
-				RequestHandler.FromOutput<Brireno.GetConfigRequestHandler, Source, App.NodeConfig>(),
+				RequestHandler.FromOutput<Brireno.GetConfigRequestHandler, Source, NodeConfig>(),
 				RequestHandler.FromOutput<Brireno.GetRecentLogsRequestHandler, Source, LogEventData[]>(),
 				RequestHandler.FromOutput<Brireno.GetTosAcceptedRequestHandler, Source, bool>(),
 				RequestHandler.From<Brireno.HideMainWindowRequestHandler, Source>(),

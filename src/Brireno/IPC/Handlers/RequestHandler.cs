@@ -1,7 +1,7 @@
-namespace Brireno.IPC.Handlers;
-
 using System.Text.Json;
 using Serilog;
+
+namespace Brireno.IPC.Handlers;
 
 /// <summary>
 /// Indirect runtime handler for a given request method
@@ -10,6 +10,56 @@ using Serilog;
 /// <param name="Handler">A wrapped handler that invokes the request handler</param>
 internal sealed record RequestHandler(string Method, Func<string, object, string, Task<object>> Handler)
 {
+    /// <summary>
+    /// Wraps a handler that takes neither input nor output
+    /// </summary>
+    internal static RequestHandler From<THandler, TSource>()
+        where THandler : IRequestHandler<TSource>
+        where TSource : struct =>
+        new(THandler.Method(), async (method, data, source) =>
+        {
+            ExpectNoInput(method, data);
+            await THandler.Handle(MakeSource<TSource>(source));
+            return null;
+        });
+
+    /// <summary>
+    /// Wraps a handler that takes input and returns no output
+    /// </summary>
+    internal static RequestHandler FromInput<THandler, TSource, TInput>()
+        where THandler : IRequestHandlerInput<TSource, TInput>
+        where TSource : struct =>
+        new(THandler.Method(), async (method, data, source) =>
+        {
+            var input = DecodeInput<TInput>(method, data);
+            await THandler.Handle(input, MakeSource<TSource>(source));
+            return null;
+        });
+
+    /// <summary>
+    /// Wraps a handler that takes no input and returns output
+    /// </summary>
+    internal static RequestHandler FromOutput<THandler, TSource, TOutput>()
+        where THandler : IRequestHandlerOutput<TSource, TOutput>
+        where TSource : struct =>
+        new(THandler.Method(), async (method, data, source) =>
+        {
+            ExpectNoInput(method, data);
+            return await THandler.Handle(MakeSource<TSource>(source));
+        });
+
+    /// <summary>
+    /// Wraps a handler that takes input and returns output
+    /// </summary>
+    internal static RequestHandler FromInputOutput<THandler, TSource, TInput, TOutput>()
+        where THandler : IRequestHandlerInputOutput<TSource, TInput, TOutput>
+        where TSource : struct =>
+        new(THandler.Method(), async (method, data, source) =>
+        {
+            var input = DecodeInput<TInput>(method, data);
+            return await THandler.Handle(input, MakeSource<TSource>(source));
+        });
+
     /// <summary>
     /// Check for functions that are not expecting a "data" parameter; no input is currently rejected
     /// </summary>

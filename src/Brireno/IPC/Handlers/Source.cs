@@ -1,6 +1,6 @@
-namespace Brireno.IPC.Handlers;
-
 using Brireno.IPC;
+
+namespace Brireno.IPC.Handlers;
 
 /// <summary>
 /// Origin of a request: one member per web view plus Backend, which comes last.

@@ -2,6 +2,8 @@ using System.IO;
 using Brireno.HostAPI.AppDiscovery;
 using Brireno.Utils;
 using Windows.Win32.Foundation;
+using CsBindgen;
+using Path = System.IO.Path;
 
 namespace Brireno.IPC.Handlers.Applications;
 
@@ -150,8 +152,7 @@ internal class GetSelectedTextRequestHandler : IGetSelectedTextRequestHandler<st
             var window = App.Current.BrirenoWindow;
 
             var (_, text) = await window.PerformActionUnfocused(
-                () => NativeContext.CopyTextFromForegroundApp(windowProcessId, CopyTextTimeout),
-                bringToFront: true);
+                () => NativeContext.CopyTextFromForegroundApp(windowProcessId, CopyTextTimeout));
 
             return text;
         });

@@ -1,5 +1,4 @@
 using CommunityToolkit.Mvvm.Input;
-using Brireno.InteropGen;
 
 namespace Brireno.IPC.Handlers.Applications;
 

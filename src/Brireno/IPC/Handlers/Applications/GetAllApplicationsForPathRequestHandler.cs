@@ -1,3 +1,4 @@
+using System.IO;
 using Brireno.HostAPI.AppDiscovery;
 
 using Brireno.IPC;

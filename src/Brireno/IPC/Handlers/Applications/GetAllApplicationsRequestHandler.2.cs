@@ -1,5 +1,4 @@
 using Brireno.HostAPI.AppDiscovery;
-using Brireno.InteropGen;
 using Serilog;
 using System.IO;
 

@@ -1,4 +1,4 @@
-using Client.General;
+using static Brireno.IPC.Client.General;
 
 using Brireno.IPC;
 using Brireno.HostAPI.AppDiscovery;

@@ -1,12 +1,12 @@
 using System.Threading.Tasks;
 
 using Brireno.HostAPI;
-using Brireno.HostAPI.Apps;
 using Brireno.HostAPI.AppDiscovery;
 
 using Windows.Win32.Foundation;
 
 using static Brireno.IPC.Handlers.Applications.QuitAllRequestHandler;
+using CsBindgen;
 
 namespace Brireno.IPC.Handlers.Applications;
 
@@ -23,7 +23,7 @@ internal class QuitAllRequestHandler : IQuitAllRequestHandler<Input>
 
         foreach (ExcludedApp excludedApp in input.ExcludedApps)
         {
-            if (excludedApp.Type == ExcludeType.bundleid)
+            if (excludedApp.Type == ExcludeType.path)
             {
                 CollectedApplication? app = App.Current.HostApi.AppDiscoveryService.GetApplicationById(excludedApp.Value);
                 if (app is not null)

@@ -31,7 +31,7 @@ namespace Brireno.IPC.Handlers.Applications
             finally
             {
                 if (app is not null)
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(app);
+                    global::System.Runtime.InteropServices.Marshal.ReleaseComObject(app);
             }
 
             return Task.CompletedTask;

@@ -1,5 +1,4 @@
 using CommunityToolkit.Mvvm.Input;
-using Brireno.Model;
 using Serilog;
 
 namespace Brireno.IPC.Handlers.Brireno;

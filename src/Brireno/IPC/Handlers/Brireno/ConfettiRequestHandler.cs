@@ -1,7 +1,7 @@
+using System.Windows.Interop;
+
 namespace Brireno.IPC.Handlers.Brireno;
 
-using System.Threading.Tasks;
-using System.Windows.Interop;
 using Utils;
 
 [IPCHandler]

@@ -1,8 +1,7 @@
+using System.IO;
+
 namespace Brireno.IPC.Handlers.Brireno;
 
-using System.IO;
-using System.Linq;
-using System.Threading.Tasks;
 using Clipboard;
 using HostAPI.ClipboardHistory;
 

@@ -1,13 +1,12 @@
 namespace Brireno.IPC.Handlers.Brireno;
 
-using System.Threading.Tasks;
 using Utils;
 
 [IPCHandler]
-internal class GetConfigRequestHandler : IGetConfigRequestHandler<App.NodeConfig>
+internal class GetConfigRequestHandler : IGetConfigRequestHandler<NodeConfig>
 {
     /// <summary>
     /// The task comes straight from the app, so its faults reach the caller.
     /// </summary>
-    public static Task<App.NodeConfig> Handle(Source _) => App.Current.GetNodeConfig();
+    public static Task<NodeConfig> Handle(Source _) => App.Current.GetNodeConfig();
 }

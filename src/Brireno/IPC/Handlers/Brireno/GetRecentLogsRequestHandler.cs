@@ -1,7 +1,5 @@
 namespace Brireno.IPC.Handlers.Brireno;
 
-using System.Threading.Tasks;
-
 [IPCHandler]
 internal class GetRecentLogsRequestHandler : IGetRecentLogsRequestHandler<LogEventData[]>
 {

@@ -1,7 +1,6 @@
 namespace Brireno.IPC.Handlers.Brireno;
 
-using System.Threading.Tasks;
-using Client;
+using static Client;
 using Utils;
 
 [IPCHandler]

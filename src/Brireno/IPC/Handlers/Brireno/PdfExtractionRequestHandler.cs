@@ -1,10 +1,8 @@
-namespace Brireno.IPC.Handlers.Brireno;
-
-using System;
-using System.IO;
 using System.Text;
 using System.Text.RegularExpressions;
-using System.Threading.Tasks;
+
+namespace Brireno.IPC.Handlers.Brireno;
+
 using Serilog;
 using UglyToad.PdfPig;
 using UglyToad.PdfPig.Core;
@@ -19,7 +17,7 @@ internal class PdfExtractionRequestHandler : IPdfExtractionRequestHandler<PdfExt
     {
         // Checked before opening so a missing file gives a clear error instead of the generic one
         // below.
-        if (!File.Exists(input.filePath))
+        if (!global::System.IO.File.Exists(input.filePath))
         {
             Log.Error("PDF file not found at {FilePath}", input.filePath);
             throw new Exception($"PDF file not found: {input.filePath}");

@@ -1,13 +1,7 @@
 using CommunityToolkit.Mvvm.Input;
-using Brireno.Client;
-using Brireno.Model;
 using Serilog;
 
 namespace Brireno.IPC.Handlers.Brireno;
-
-using ConfigModel = Model.Config;
-
-using static Utils.ToastUtils;
 
 /// <summary>
 /// Route table for window, settings, config and app-lifecycle requests; each Method string is the
@@ -32,7 +26,7 @@ internal interface IHideMainWindowRequestHandler : IRequestHandler<Source> {
   static string IRequestHandler<Source>.Method() => "brireno.hideMainWindow";
 }
 
-internal interface IShowSettingsWindowRequestHandler<in TInput> : IRequestHandlerInput<Source, TInput> {
+internal interface IShowSettingsWindowRequestHandler<TInput> : IRequestHandlerInput<Source, TInput> {
   static abstract Task IRequestHandlerInput<Source, TInput>.Handle(TInput input, Source source);
   static string IRequestHandlerInput<Source, TInput>.Method() => "brireno.showSettingsWindow";
 }
@@ -87,7 +81,7 @@ internal interface IShowAiChatWindowRequestHandler<TInput> : IRequestHandlerInpu
   static string IRequestHandlerInput<Source, TInput>.Method() => "brireno.showAiChatWindow";
 }
 
-internal interface ISetAiChatWindowFloatingRequestHandler<in TInput> : IRequestHandlerInput<Source, TInput> {
+internal interface ISetAiChatWindowFloatingRequestHandler<TInput> : IRequestHandlerInput<Source, TInput> {
   static abstract Task IRequestHandlerInput<Source, TInput>.Handle(TInput input, Source source);
   static string IRequestHandlerInput<Source, TInput>.Method() => "brireno.setAiChatWindowFloating";
 }

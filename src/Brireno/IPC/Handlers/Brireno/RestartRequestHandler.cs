@@ -1,8 +1,7 @@
+using System.Diagnostics;
+
 namespace Brireno.IPC.Handlers.Brireno;
 
-using System;
-using System.Diagnostics;
-using System.Threading.Tasks;
 using Serilog;
 using Utils;
 
@@ -30,7 +29,7 @@ internal class RestartRequestHandler : IRestartRequestHandler
             // packaged app by its family name.
             var script = new[]
             {
-                $"Wait-Process {Environment.ProcessId} -Timeout 60 --ErrorAction Stop",
+                $"Wait-Process {(global::System.Environment.ProcessId)} -Timeout 60 --ErrorAction Stop",
                 $"Start-Process 'shell:AppsFolder\\{Windows.ApplicationModel.Package.Current.Id.FamilyName}!Brireno'"
             };
 

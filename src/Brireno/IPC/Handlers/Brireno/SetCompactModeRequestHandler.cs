@@ -1,6 +1,5 @@
 namespace Brireno.IPC.Handlers.Brireno;
 
-using System.Threading.Tasks;
 using Utils;
 
 [IPCHandler]

@@ -1,4 +1,4 @@
-using Brireno.HostAPI.ClipboardHistory.ClipboardData;
+using static Brireno.HostAPI.ClipboardHistory.ClipboardData;
 
 namespace Brireno.IPC.Handlers.Clipboard;
 

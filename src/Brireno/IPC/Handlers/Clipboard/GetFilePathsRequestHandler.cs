@@ -1,4 +1,4 @@
-using Brireno.HostAPI.ClipboardHistory.ClipboardData;
+using static Brireno.HostAPI.ClipboardHistory.ClipboardData;
 using Serilog;
 
 namespace Brireno.IPC.Handlers.Clipboard;

@@ -1,5 +1,3 @@
-using Brireno.HostAPI.Handler;
-
 namespace Brireno.IPC.Handlers.Clipboard;
 
 internal interface IClearPasteboardRequestHandler : IRequestHandler<Source>

@@ -1,5 +1,3 @@
-using Brireno.HostAPI.Handler;
-
 namespace Brireno.IPC.Handlers.Clipboard;
 
 internal interface IPerformOcrRequestHandler<TInput, TOutput> : IRequestHandlerInputOutput<Source, TInput, TOutput>

@@ -1,5 +1,3 @@
-using Brireno.HostAPI.Handler;
-
 namespace Brireno.IPC.Handlers.Clipboard;
 
 internal interface IPlaceInClipboardRequestHandler<TInput> : IRequestHandlerInput<Source, TInput>

@@ -1,6 +1,5 @@
 using System.IO;
 using System.Threading.Tasks;
-using Brireno.API.Protocols.Clipboard;
 using Serilog;
 using Windows.Globalization;
 using Windows.Graphics.Imaging;

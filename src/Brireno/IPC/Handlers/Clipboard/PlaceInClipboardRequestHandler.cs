@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using Brireno.API.Protocols.Clipboard;
 using Brireno.HostAPI.AppDiscovery;
 using Brireno.HostAPI.ClipboardHistory;
 using Serilog;
@@ -24,7 +23,7 @@ internal class PlaceInPasteboardRequestHandler : IPlaceInClipboardRequestHandler
         {
             try
             {
-                if (entry.target is PasteTarget.CLIPBOARD)
+                if (entry.target is PasteTarget.pasteboard)
                 {
                     NativeContext.SetClipboardTo(entry);
                     if (shouldCloseWindow)
@@ -37,10 +36,9 @@ internal class PlaceInPasteboardRequestHandler : IPlaceInClipboardRequestHandler
                 }
                 else
                 {
-                    // With the window kept open, the paste runs without launcher focus and only
-                    // when an editable element exists.
+                    // With the window kept open, the paste runs without launcher focus.
                     await App.Current.BrirenoWindow.PerformActionUnfocused(() 
-                            => NativeContext.PasteInForegroundApp(entry, overridePasteboard), requireEditableElement: true);
+                            => NativeContext.PasteInForegroundApp(entry, overridePasteboard));
                 }
             }
             catch (Exception exception)
@@ -54,7 +52,7 @@ internal class PlaceInPasteboardRequestHandler : IPlaceInClipboardRequestHandler
 
     private static PasteableEntry GetEntryOrApplicationPathEntry(PasteableEntry entry)
     {
-        return entry.target == PasteTarget.CLIPBOARD
+        return entry.target == PasteTarget.pasteboard
             ? TryResolveApplicationPath(entry)
             : entry;
     }
@@ -67,9 +65,9 @@ internal class PlaceInPasteboardRequestHandler : IPlaceInClipboardRequestHandler
         var pasteableItem = entry.items[0];
         if (pasteableItem.representations.Length != 1) return entry;
         var pasteableRepresentation = pasteableItem.representations[0];
-        if (pasteableRepresentation.contentType != ClipboardData.ContentType.fileUrl) return entry;
+        if (pasteableRepresentation.contentType != ClipboardData.ContentType.url) return entry;
         var content = pasteableRepresentation.content;
-        if (!content.StartsWith(ApplicationId.IndexPathPrefix)) return entry;
+        if (!content.StartsWith(HostAPI.AppDiscovery.ApplicationId.IndexPathPrefix)) return entry;
             
         var path = App.Current.HostApi.AppDiscoveryService.GetPathFromIndex(content);
         // The copy swaps just the content for the resolved path, keeping the content type and MIME

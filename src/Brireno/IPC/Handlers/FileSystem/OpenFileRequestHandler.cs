@@ -1,3 +1,5 @@
+using CsBindgen;
+
 namespace Brireno.IPC.Handlers.FileSystem;
 
 [IPCHandler]

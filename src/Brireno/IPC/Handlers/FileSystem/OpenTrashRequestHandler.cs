@@ -1,5 +1,5 @@
 using Brireno.IPC;
-using Brireno.IPC.Contracts;
+using CsBindgen;
 
 namespace Brireno.IPC.Handlers.FileSystem;
 

@@ -1,5 +1,4 @@
 using Brireno.IPC;
-using Brireno.IPC.Contracts;
 using Windows.Win32;
 using Windows.Win32.Foundation;
 using Windows.Win32.UI.Shell;

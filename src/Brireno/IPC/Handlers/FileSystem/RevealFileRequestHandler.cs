@@ -1,5 +1,4 @@
 using Brireno.IPC;
-using Brireno.IPC.Contracts;
 using Brireno.Utils;
 
 namespace Brireno.IPC.Handlers.FileSystem;

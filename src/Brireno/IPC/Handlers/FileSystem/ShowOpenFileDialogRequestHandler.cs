@@ -1,7 +1,6 @@
 using System.Text;
 using System.Windows.Forms;
 using Brireno.IPC;
-using Brireno.IPC.Contracts;
 using Brireno.Utils;
 using FileDialog = System.Windows.Forms.FileDialog;
 

@@ -10,7 +10,7 @@ internal class ToggleHiddenFilesRequestHandler: IToggleHiddenFilesRequestHandler
     {
         try
         {
-            using var explorerKey = Registry.CurrentUser
+            using var explorerKey = Microsoft.Win32.Registry.CurrentUser
                 .OpenSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Explorer\\Advanced", true)
                 ?? throw new InvalidOperationException("Registry sub key not found: Software\\Microsoft\\Windows\\CurrentVersion\\Explorer\\Advanced");
 
@@ -61,7 +61,7 @@ internal class ToggleHiddenFilesRequestHandler: IToggleHiddenFilesRequestHandler
         finally
         {
             // Releases the COM shell object even if enumeration throws.
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(shell);
+            global::System.Runtime.InteropServices.Marshal.ReleaseComObject(shell);
         }
     }
 }

@@ -1,5 +1,3 @@
-using Brireno.IPC.Interfaces.Handlers;
-
 namespace Brireno.IPC.Handlers.Hotkey;
 
 internal interface IUpdateGlobalRequestHandler<TInput> : IRequestHandlerInput<Source, TInput>

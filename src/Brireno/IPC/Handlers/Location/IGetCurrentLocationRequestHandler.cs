@@ -1,5 +1,3 @@
-using Brireno.IPC.Interfaces.Handlers;
-
 namespace Brireno.IPC.Handlers.Location;
 
 internal interface IGetCurrentLocationRequestHandler<TInput, TOutput> : IRequestHandlerInputOutput<Source, TInput, TOutput>

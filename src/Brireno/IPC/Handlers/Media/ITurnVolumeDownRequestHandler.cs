@@ -1,6 +1,6 @@
-namespace Brireno.IPC.Handlers.Media;
-
 using Brireno;
+
+namespace Brireno.IPC.Handlers.Media;
 
 /// <summary>
 /// An output handler: Handle takes no input and returns a result for "media.turnVolumeDown".

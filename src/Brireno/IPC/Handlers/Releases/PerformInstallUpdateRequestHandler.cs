@@ -43,7 +43,7 @@ class PerformInstallUpdateRequestHandler : IPerformInstallUpdateRequestHandler<P
       FileName = Paths.PowerShell,
       ArgumentList = {
         "-NoProfile", "-ExecutionPolicy", "Bypass", "-File",
-        Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "brireno_update_and_relaunch.ps1"),
+        global::System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "brireno_update_and_relaunch.ps1"),
         currentPackageFamilyName, targetPackageFamilyName ?? "", input.path ?? "", Paths.UpdateLogfile,
         input.silent ? "true" : "false"
       },

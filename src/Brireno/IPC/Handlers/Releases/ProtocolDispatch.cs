@@ -10,7 +10,7 @@ namespace Brireno.IPC.Handlers.Releases;
 /// Each interface binds a route name to a handler shape; the string returned by Method is the wire
 /// name callers use, so renaming it breaks them.
 /// </summary>
-internal interface IPerformInstallUpdateRequestHandler<in TInput> : IRequestHandlerInput<Source, TInput> {
+internal interface IPerformInstallUpdateRequestHandler<TInput> : IRequestHandlerInput<Source, TInput> {
   static abstract Task IRequestHandlerInput<Source, TInput>.Handle(TInput input, Source source);
   static string IRequestHandlerInput<Source, TInput>.Method() => "releases.performInstallUpdate";
 }
@@ -20,7 +20,7 @@ internal interface ICheckForMSStoreUpdateRequestHandler<TOutput> : IRequestHandl
   static string IRequestHandlerOutput<Source, TOutput>.Method() => "releases.checkForMSStoreUpdate";
 }
 
-internal interface IInstallMSStoreUpdateRequestHandler<in TInput> : IRequestHandlerInput<Source, TInput> {
+internal interface IInstallMSStoreUpdateRequestHandler<TInput> : IRequestHandlerInput<Source, TInput> {
   static abstract Task IRequestHandlerInput<Source, TInput>.Handle(TInput input, Source source);
   static string IRequestHandlerInput<Source, TInput>.Method() => "releases.installMSStoreUpdate";
 }

@@ -1,6 +1,6 @@
-namespace Brireno.IPC.Handlers.Settings;
-
 using Brireno.Utils;
+
+namespace Brireno.IPC.Handlers.Settings;
 
 /// <summary>
 /// Binds "settings.enableSilentUpdates" to a static Handle taking the decoded input, which

@@ -1,6 +1,6 @@
-namespace Brireno.IPC.Handlers.Settings;
-
 using Brireno;
+
+namespace Brireno.IPC.Handlers.Settings;
 
 /// <summary>
 /// Binds "settings.windowPresentationMode" to a static Handle taking the decoded input.

@@ -1,8 +1,6 @@
-namespace Brireno.IPC.Handlers.Settings;
-
 using System.Windows;
-using Extensions;
-using Protocol;
+
+namespace Brireno.IPC.Handlers.Settings;
 
 [IPCHandler]
 internal class MenuBarItemRequestHandler : IMenuBarItemRequestHandler<MenuBarItemRequestHandler.Input>

@@ -1,7 +1,8 @@
+using Brireno.Utils;
+
 namespace Brireno.IPC.Handlers.Settings;
 
 using Windows.ApplicationModel;
-using Brireno.Utils;
 using Serilog;
 
 [IPCHandler]

@@ -1,8 +1,7 @@
+using System.Windows;
+
 namespace Brireno.IPC.Handlers.Settings;
 
-using System.Windows;
-using Extensions;
-using Protocol;
 using Utils;
 
 [IPCHandler]

@@ -1,4 +1,4 @@
-using Client.Snippets;
+using static Brireno.IPC.Client.Snippets;
 using Serilog;
 
 namespace Brireno.IPC.Handlers.Snippets;

@@ -1,10 +1,9 @@
 using CommunityToolkit.Mvvm.Input;
-using Brireno.Client;
 using Serilog;
 
 namespace Brireno.IPC.Handlers.Snippets;
 
-using Client.Snippets;
+using static Client.Snippets;
 
 /// <summary>
 /// Runs on the local message channel; the config is handed to the main window, which owns

@@ -1,4 +1,3 @@
-using Brireno.IPC.Handlers.System.CanInstallMSStoreUpdatesInBackground;
 using Brireno.Utils;
 using System.Threading.Tasks;
 
@@ -11,7 +10,7 @@ internal class CanInstallMSStoreUpdatesInBackgroundRequestHandler : ICanInstallM
     /// Reports whether MsStore says Store package updates can download silently; the front end gets
     /// only that flag, with no reason when it is false.
     /// </summary>
-    public static async Task<Output> Handle(CanInstallMSStoreUpdatesInBackgroundRequestHandler.Source source)
+    public static async Task<Output> Handle(Source source)
     {
         var success = await MsStore.CanSilentlyDownloadStorePackageUpdates();
         return new Output(canInstall: success);

@@ -1,5 +1,3 @@
-using Brireno.IPC.Handlers.System.GetComputerSystemInfo;
-using Brireno.NativeContext;
 using System;
 using System.Threading.Tasks;
 
@@ -12,9 +10,9 @@ internal class GetComputerSystemInfoRequestHandler : IGetComputerSystemInfoReque
     /// Yields null rather than throwing when the native lookup returns nothing, so callers must
     /// handle a missing result.
     /// </summary>
-    public static async Task<Output?> Handle(GetComputerSystemInfoRequestHandler.Source source)
+    public static async Task<Output?> Handle(Source source)
     {
-        var systemInfo = await global::Brireno.NativeContext.NativeContext.GetComputerSystemInfoAsync();
+        var systemInfo = await global::Brireno.NativeContext.GetComputerSystemInfoAsync();
 
         if (systemInfo is null)
         {

@@ -1,4 +1,3 @@
-using Brireno.IPC.Handlers.System.GetProcessMemoryUsage;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
@@ -16,7 +15,7 @@ internal class GetProcessMemoryUsageRequestHandler : IGetProcessMemoryUsageReque
     /// Returns null only when the current process is absent from the snapshot; otherwise the
     /// executable row is always first.
     /// </summary>
-    public static Task<Output?> Handle(GetProcessMemoryUsageRequestHandler.Source source)
+    public static Task<Output?> Handle(Source source)
     {
         var rootProcessEntry = CollectProcessTree();
 

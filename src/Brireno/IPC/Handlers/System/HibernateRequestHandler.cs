@@ -9,7 +9,7 @@ namespace Brireno.IPC.Handlers.System;
 [IPCHandler]
 internal class HibernateRequestHandler : IHibernateRequestHandler
 {
-    public static Task Handle(HibernateRequestHandler.Source source)
+    public static Task Handle(Source source)
     {
         // The three true arguments ask for hibernation rather than sleep.
         var success = PInvoke.SetSuspendState(true, true, true);

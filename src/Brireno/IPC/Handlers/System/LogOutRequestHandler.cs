@@ -7,7 +7,7 @@ namespace Brireno.IPC.Handlers.System;
 [IPCHandler]
 internal class LogOutRequestHandler : ILogOutRequestHandler
 {
-    public static Task Handle(LogOutRequestHandler.Source source)
+    public static Task Handle(Source source)
     {
         // Signs out the current user; a failure is ignored and still completes successfully.
         PInvoke.ExitWindowsEx(EXIT_WINDOWS_FLAGS.EWX_LOGOFF, HostAPI.WindowsShutdown.PlannedReason);

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
-using Client.System;
 using Brireno.Utils;
+using CsBindgen;
 
 namespace Brireno.IPC.Handlers.System;
 

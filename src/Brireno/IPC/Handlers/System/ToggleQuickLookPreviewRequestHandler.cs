@@ -1,5 +1,6 @@
 using Brireno.Utils;
 using Serilog;
+using CsBindgen;
 
 namespace Brireno.IPC.Handlers.System;
 
@@ -10,7 +11,7 @@ internal class ToggleQuickLookPreviewRequestHandler : IToggleQuickLookPreviewReq
     {
         try
         {
-            if (!File.Exists(input.path)) throw new FileNotFoundException("File not found: " + input.path);
+            if (!global::System.IO.File.Exists(input.path)) throw new global::System.IO.FileNotFoundException("File not found: " + input.path);
             NativeMethods.ShellExecute(input.path, null, NativeMethods.ShellExecuteOp.open);
         }
         catch (Exception ex)

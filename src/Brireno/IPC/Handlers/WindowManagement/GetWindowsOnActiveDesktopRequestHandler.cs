@@ -1,5 +1,14 @@
+using System.Drawing;
+using System.Globalization;
 using System.Windows;
-using Application = Brireno.IPC.UI.ViewModels.Application;
+using Brireno.HostAPI.AppDiscovery;
+using Brireno.Utils;
+using Serilog;
+using Windows.Win32;
+using Windows.Win32.Foundation;
+using Windows.Win32.Graphics.Gdi;
+using Windows.Win32.UI.WindowsAndMessaging;
+using CsBindgen;
 
 namespace Brireno.IPC.Handlers.WindowManagement;
 
@@ -8,9 +17,9 @@ namespace Brireno.IPC.Handlers.WindowManagement;
 /// whichever monitor the user is working on.
 /// </summary>
 [IPCHandler]
-internal class GetWindowsOnActiveDesktopRequestHandler : IGetWindowsOnActiveDesktopRequestHandler<IPC.UI.ViewModels.Window[]> {
-	public static Task<IPC.UI.ViewModels.Window[]> Handle(Source source) {
-		List<IPC.UI.ViewModels.Window> windowList = [];
+internal class GetWindowsOnActiveDesktopRequestHandler : IGetWindowsOnActiveDesktopRequestHandler<Window[]> {
+	public static Task<Window[]> Handle(Source source) {
+		List<Window> windowList = [];
 		HWND activeHandle = PInvoke.GetForegroundWindow();
 		// MONITOR_DEFAULTTONEAREST maps an off-screen or missing foreground window to the closest
 		// monitor instead of failing.
@@ -19,10 +28,10 @@ internal class GetWindowsOnActiveDesktopRequestHandler : IGetWindowsOnActiveDesk
 		// If no monitor is found, the result is an empty array and no windows are enumerated.
 		if (activeMonitor == HMONITOR.Null) {
 			Log.Warning("Failed to get active monitor, returning empty window list");
-			return Task.FromResult(Array.Empty<IPC.UI.ViewModels.Window>());
+			return Task.FromResult(Array.Empty<Window>());
 		}
 
-		List<uint> visibleWindowHandles = NativeContext.EnumerateVisibleWindows();
+		uint[] visibleWindowHandles = NativeContext.EnumerateVisibleWindows();
 
 		foreach (uint visibleWindowHandle in visibleWindowHandles) {
 			HWND hWnd = new((nint)visibleWindowHandle);
@@ -45,7 +54,7 @@ internal class GetWindowsOnActiveDesktopRequestHandler : IGetWindowsOnActiveDesk
 	/// <summary>
 	/// Builds one window entry; Bounds and Application stay unset when their lookups fail.
 	/// </summary>
-	internal static IPC.UI.ViewModels.Window CreateWindowInfo(HWND hwnd, bool isActive) {
+	internal static Window CreateWindowInfo(HWND hwnd, bool isActive) {
 		global::System.Windows.Forms.Screen screen = global::System.Windows.Forms.Screen.FromHandle(hwnd);
 		// DesktopId comes from the Screen's hash code and is formatted invariantly so the text
 		// does not vary with culture.
@@ -54,7 +63,7 @@ internal class GetWindowsOnActiveDesktopRequestHandler : IGetWindowsOnActiveDesk
 		// window is reported as positionable.
 		WINDOW_STYLE windowStyles = (WINDOW_STYLE)PInvoke.GetWindowLongPtr(hwnd, WINDOW_LONG_PTR_INDEX.GWL_STYLE);
 
-		IPC.UI.ViewModels.Window window = new() {
+		Window window = new() {
 			Id = hwnd.ToString(),
 			DesktopId = desktopId,
 			Active = isActive,

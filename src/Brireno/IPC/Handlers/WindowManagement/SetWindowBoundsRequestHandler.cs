@@ -1,4 +1,11 @@
+using System.Drawing;
 using System.Windows.Forms;
+using Brireno.Utils;
+using Serilog;
+using Windows.Win32;
+using Windows.Win32.Foundation;
+using Windows.Win32.UI.WindowsAndMessaging;
+using CsBindgen;
 
 namespace Brireno.IPC.Handlers.WindowManagement;
 

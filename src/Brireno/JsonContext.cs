@@ -39,7 +39,6 @@ namespace Brireno;
 [JsonSerializable(typeof(HostAPI.ClipboardHistory.ClipboardData.HostClipboardItemRepresentation))]
 [JsonSerializable(typeof(Dictionary<string, string>))]
 [JsonSerializable(typeof(InteropCertificates.Data))]
-[JsonSerializable(typeof(InteropCertificates.Data))]
 [JsonSerializable(typeof(BringBrirenoToFront))]
 [JsonSerializable(typeof(InterBrirenoPipe.Message))]
 [JsonSerializable(typeof(BrirenoDeepLinkData))]

@@ -6,7 +6,7 @@ namespace Brireno;
 
 public class StartupTracer
 {
-    private readonly Stopwatch _stopwatch = new();
+    private readonly Stopwatch _stopwatch = Stopwatch.StartNew();
     private readonly DateTimeOffset _startedAt = DateTimeOffset.UtcNow;
 
     /// <summary>
@@ -51,8 +51,6 @@ public class StartupTracer
         _stopwatch.Stop();
         Interlocked.Exchange(ref _distributedTracingMetadata, null);
 
-        // The stopwatch is never started here, so this value depends on whether something else
-        // started it.
         Log.Information("Startup finished in {ElapsedSeconds}s", _stopwatch.Elapsed.TotalSeconds);
     }
 

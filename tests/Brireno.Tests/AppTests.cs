@@ -13,10 +13,12 @@ public class AppTests
         // follows XDG_DATA_HOME, which points into a temporary folder here.
         if (Utils.Paths.BrirenoAppData == null)
         {
-            System.Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Path.GetTempPath(), $"brireno-tests-{Guid.NewGuid():N}"));
+            // GetFolderPath gives an empty path for a folder that does not exist yet.
+            var dataHome = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), $"brireno-tests-{Guid.NewGuid():N}")).FullName;
+            System.Environment.SetEnvironmentVariable("XDG_DATA_HOME", dataHome);
             Utils.Paths.Initialize();
         }
-        Directory.CreateDirectory(Utils.Paths.BrirenoAppData);
+        Directory.CreateDirectory(Utils.Paths.BrirenoAppData!);
     }
 
     static readonly Lazy<Serilog.Core.Logger> _logger = new(() =>

@@ -3,6 +3,7 @@ using System.Net.WebSockets;
 using Serilog;
 using Serilog.Core;
 using Serilog.Events;
+using Xunit;
 
 namespace Brireno.Tests;
 

@@ -5,6 +5,7 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Text.Json;
 using Brireno.IPC;
+using Xunit;
 
 namespace Brireno.Tests;
 

@@ -1,4 +1,5 @@
 using Brireno.InterBrirenoPipe;
+using Xunit;
 
 namespace Brireno.Tests;
 

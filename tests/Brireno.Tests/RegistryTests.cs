@@ -5,6 +5,7 @@ using UglyToad.PdfPig.Content;
 using UglyToad.PdfPig.Core;
 using UglyToad.PdfPig.Fonts.Standard14Fonts;
 using UglyToad.PdfPig.Writer;
+using Xunit;
 using PdfExtraction = Brireno.IPC.Handlers.Brireno.PdfExtractionRequestHandler;
 
 namespace Brireno.Tests;

@@ -3,6 +3,10 @@ using Xunit;
 
 namespace Brireno.Tests;
 
+// Brireno has its own Secrets and DistributedTracingMetadata; these are the bindings' records.
+using DistributedTracingMetadata = uniffi.xray_backend_coordinator.DistributedTracingMetadata;
+using Secrets = uniffi.xray_backend_coordinator.Secrets;
+
 /// <summary>
 /// The values the host exchanges with the backend coordinator, through the committed uniffi
 /// converters over a managed BigEndianStream (Lift and Lower need the native library).

@@ -40,6 +40,9 @@ public class AppTests
     [Fact]
     public async Task AppData_IsStoredAndReadBack_AlsoByTheNextStart()
     {
+        // Each storage saves its whole map a second after its last change: let the saves of the
+        // other tests' storages land first, so that none of them overwrites this one's.
+        await Task.Delay(1500);
         var store = new DevelopmentLocalAppDataStorage();
         store.SetOnboardingCompleted(false);
         Assert.False(store.HasCompletedOnboarding());

@@ -17,7 +17,6 @@ function Write-Log([string]$Message) {
 }
 
 try {
-    if ([string]::IsNullOrEmpty($TargetFamily)) { $TargetFamily = $CurrentFamily }
     $isMigration = $TargetFamily -ne $CurrentFamily
     Write-Log "Update started: current=$CurrentFamily target=$TargetFamily package=$PackagePath silent=$Silent"
 

@@ -150,7 +150,6 @@ namespace Brireno;
 [JsonSerializable(typeof(GetAllApplicationsForPathRequestHandler.Output), TypeInfoPropertyName = "IPCHandlersApplicationsGetAllApplicationsForPathRequestHandlerOutput")]
 [JsonSerializable(typeof(GetAllApplicationsForPathRequestHandler.AppItem), TypeInfoPropertyName = "IPCHandlersApplicationsGetAllApplicationsForPathRequestHandlerAppItem")]
 [JsonSerializable(typeof(List<GetAllApplicationsForPathRequestHandler.AppItem>), TypeInfoPropertyName = "IPCHandlersApplicationsGetAllApplicationsForPathRequestHandlerAppItemList")]
-[JsonSerializable(typeof(List<GetAllApplicationsRequestHandler.AppItem>), TypeInfoPropertyName = "IPCHandlersGetAllApplicationsRequestHandlerAppItemList")]
 [JsonSerializable(typeof(GetPathRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersApplicationsGetPathRequestHandlerInput")]
 [JsonSerializable(typeof(HideAppRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersApplicationsHideAppRequestHandlerInput")]
 [JsonSerializable(typeof(QuitAllRequestHandler.Input), TypeInfoPropertyName = "IPCHandlersApplicationsQuitAllRequestHandlerInput")]

@@ -95,16 +95,7 @@ internal sealed class WebSocketBackendSupervisor
     internal static void FailAndExit()
     {
         Log.Fatal("The backend failed and could not be relaunched");
-
-        if (App.Current is { } app)
-        {
-            app.ShowFatalErrorAndExit("The Brireno backend stopped unexpectedly and could not be restarted.");
-        }
-        else
-        {
-            Log.CloseAndFlush();
-            Environment.Exit(1);
-        }
+        App.Current.ShowFatalErrorAndExit("The Brireno backend stopped unexpectedly and could not be restarted.");
     }
 
     /// <summary>

@@ -41,31 +41,15 @@ namespace Windows.Win32.Foundation
     }
 
     [global::System.Diagnostics.DebuggerDisplay("{Value}")]
-    internal readonly partial struct HANDLE : global::System.IEquatable<HANDLE>
+    internal readonly partial struct HANDLE
     {
         internal readonly nint Value;
 
         internal HANDLE(nint value) => this.Value = value;
 
-        internal static HANDLE Null => default;
-
-        internal bool IsNull => this.Value == default;
-
         public static implicit operator nint(HANDLE value) => value.Value;
 
         public static explicit operator HANDLE(nint value) => new HANDLE(value);
-
-        public static bool operator ==(HANDLE left, HANDLE right) => left.Value == right.Value;
-
-        public static bool operator !=(HANDLE left, HANDLE right) => !(left == right);
-
-        public bool Equals(HANDLE other) => this.Value == other.Value;
-
-        public override bool Equals(object obj) => obj is HANDLE other && this.Equals(other);
-
-        public override int GetHashCode() => this.Value.GetHashCode();
-
-        public override string ToString() => $"0x{(nuint)this.Value:x}";
     }
 
     [global::System.Diagnostics.DebuggerDisplay("{Value}")]
@@ -73,11 +57,7 @@ namespace Windows.Win32.Foundation
     {
         internal readonly nint Value;
 
-        internal HINSTANCE(nint value) => this.Value = value;
-
         public static implicit operator nint(HINSTANCE value) => value.Value;
-
-        public static explicit operator HINSTANCE(nint value) => new HINSTANCE(value);
     }
 
     [global::System.Diagnostics.DebuggerDisplay("{Value}")]
@@ -87,43 +67,23 @@ namespace Windows.Win32.Foundation
 
         internal HLOCAL(nint value) => this.Value = value;
 
-        public static implicit operator nint(HLOCAL value) => value.Value;
-
         public static explicit operator HLOCAL(nint value) => new HLOCAL(value);
     }
 
     [global::System.Diagnostics.DebuggerDisplay("{Value}")]
-    internal readonly partial struct BOOL : global::System.IEquatable<BOOL>
+    internal readonly partial struct BOOL
     {
         internal readonly int Value;
 
         internal BOOL(bool value) => this.Value = value ? 1 : 0;
 
-        internal BOOL(int value) => this.Value = value;
-
         public static implicit operator bool(BOOL value) => value.Value != 0;
 
         public static implicit operator BOOL(bool value) => new BOOL(value);
-
-        public static implicit operator int(BOOL value) => value.Value;
-
-        public static explicit operator BOOL(int value) => new BOOL(value);
-
-        public static bool operator ==(BOOL left, BOOL right) => left.Value == right.Value;
-
-        public static bool operator !=(BOOL left, BOOL right) => !(left == right);
-
-        public bool Equals(BOOL other) => this.Value == other.Value;
-
-        public override bool Equals(object obj) => obj is BOOL other && this.Equals(other);
-
-        public override int GetHashCode() => this.Value.GetHashCode();
-
-        public override string ToString() => this.Value.ToString();
     }
 
     [global::System.Diagnostics.DebuggerDisplay("{Value}")]
-    internal readonly partial struct BOOLEAN : global::System.IEquatable<BOOLEAN>
+    internal readonly partial struct BOOLEAN
     {
         internal readonly byte Value;
 
@@ -132,44 +92,14 @@ namespace Windows.Win32.Foundation
         public static implicit operator bool(BOOLEAN value) => value.Value != 0;
 
         public static implicit operator BOOLEAN(bool value) => new BOOLEAN(value ? (byte)1 : (byte)0);
-
-        public static implicit operator byte(BOOLEAN value) => value.Value;
-
-        public static explicit operator BOOLEAN(byte value) => new BOOLEAN(value);
-
-        public static bool operator ==(BOOLEAN left, BOOLEAN right) => left.Value == right.Value;
-
-        public static bool operator !=(BOOLEAN left, BOOLEAN right) => !(left == right);
-
-        public bool Equals(BOOLEAN other) => this.Value == other.Value;
-
-        public override bool Equals(object obj) => obj is BOOLEAN other && this.Equals(other);
-
-        public override int GetHashCode() => this.Value.GetHashCode();
-
-        public override string ToString() => this.Value.ToString();
     }
 
     [global::System.Diagnostics.DebuggerDisplay("{Value}")]
-    internal readonly partial struct HRESULT : global::System.IEquatable<HRESULT>
+    internal readonly partial struct HRESULT
     {
         internal readonly int Value;
 
-        internal HRESULT(int value) => this.Value = value;
-
         public static implicit operator int(HRESULT value) => value.Value;
-
-        public static explicit operator HRESULT(int value) => new HRESULT(value);
-
-        public static bool operator ==(HRESULT left, HRESULT right) => left.Value == right.Value;
-
-        public static bool operator !=(HRESULT left, HRESULT right) => !(left == right);
-
-        public bool Equals(HRESULT other) => this.Value == other.Value;
-
-        public override bool Equals(object obj) => obj is HRESULT other && this.Equals(other);
-
-        public override int GetHashCode() => this.Value.GetHashCode();
 
         public override string ToString() => $"0x{this.Value:X8}";
 
@@ -179,27 +109,9 @@ namespace Windows.Win32.Foundation
     }
 
     [global::System.Diagnostics.DebuggerDisplay("{Value}")]
-    internal readonly partial struct LRESULT : global::System.IEquatable<LRESULT>
+    internal readonly partial struct LRESULT
     {
         internal readonly nint Value;
-
-        internal LRESULT(nint value) => this.Value = value;
-
-        public static implicit operator nint(LRESULT value) => value.Value;
-
-        public static explicit operator LRESULT(nint value) => new LRESULT(value);
-
-        public static bool operator ==(LRESULT left, LRESULT right) => left.Value == right.Value;
-
-        public static bool operator !=(LRESULT left, LRESULT right) => !(left == right);
-
-        public bool Equals(LRESULT other) => this.Value == other.Value;
-
-        public override bool Equals(object obj) => obj is LRESULT other && this.Equals(other);
-
-        public override int GetHashCode() => this.Value.GetHashCode();
-
-        public override string ToString() => $"0x{this.Value:x}";
     }
 
     [global::System.Diagnostics.DebuggerDisplay("{Value}")]
@@ -209,11 +121,7 @@ namespace Windows.Win32.Foundation
 
         internal WPARAM(nuint value) => this.Value = value;
 
-        public static implicit operator nuint(WPARAM value) => value.Value;
-
         public static implicit operator WPARAM(nuint value) => new WPARAM(value);
-
-        public override string ToString() => $"0x{this.Value:x}";
     }
 
     [global::System.Diagnostics.DebuggerDisplay("{Value}")]
@@ -223,60 +131,34 @@ namespace Windows.Win32.Foundation
 
         internal LPARAM(nint value) => this.Value = value;
 
-        public static implicit operator nint(LPARAM value) => value.Value;
-
         public static implicit operator LPARAM(nint value) => new LPARAM(value);
-
-        public override string ToString() => $"0x{this.Value:x}";
     }
 
     /// <summary>A pointer to a null-terminated UTF-16 string that the callee may write.</summary>
     [global::System.Diagnostics.DebuggerDisplay("{" + nameof(DebuggerDisplay) + "}")]
-    internal unsafe readonly partial struct PWSTR : global::System.IEquatable<PWSTR>
+    internal unsafe readonly partial struct PWSTR
     {
         internal readonly char* Value;
 
         internal PWSTR(char* value) => this.Value = value;
 
-        public static implicit operator char*(PWSTR value) => value.Value;
-
         public static implicit operator PWSTR(char* value) => new PWSTR(value);
-
-        public static bool operator ==(PWSTR left, PWSTR right) => left.Value == right.Value;
-
-        public static bool operator !=(PWSTR left, PWSTR right) => !(left == right);
-
-        public bool Equals(PWSTR other) => this.Value == other.Value;
-
-        public override bool Equals(object obj) => obj is PWSTR other && this.Equals(other);
-
-        public override int GetHashCode() => unchecked((int)this.Value);
 
         /// <summary>The characters up to the terminating null, or null for a null pointer.</summary>
         public override string ToString() => this.Value is null ? null : new string(this.Value);
-
-        public static implicit operator PCWSTR(PWSTR value) => new PCWSTR(value.Value);
 
         private string DebuggerDisplay => this.ToString();
     }
 
     /// <summary>A pointer to a constant null-terminated UTF-16 string.</summary>
     [global::System.Diagnostics.DebuggerDisplay("{" + nameof(DebuggerDisplay) + "}")]
-    internal unsafe readonly partial struct PCWSTR : global::System.IEquatable<PCWSTR>
+    internal unsafe readonly partial struct PCWSTR
     {
         internal readonly char* Value;
 
         internal PCWSTR(char* value) => this.Value = value;
 
-        public static explicit operator char*(PCWSTR value) => value.Value;
-
         public static implicit operator PCWSTR(char* value) => new PCWSTR(value);
-
-        public bool Equals(PCWSTR other) => this.Value == other.Value;
-
-        public override bool Equals(object obj) => obj is PCWSTR other && this.Equals(other);
-
-        public override int GetHashCode() => unchecked((int)this.Value);
 
         public override string ToString() => this.Value is null ? null : new string(this.Value);
 
@@ -284,40 +166,22 @@ namespace Windows.Win32.Foundation
     }
 
     /// <summary>A pointer to a constant list of null-terminated UTF-16 strings that ends with an extra null.</summary>
-    internal unsafe readonly partial struct PCZZWSTR : global::System.IEquatable<PCZZWSTR>
+    internal unsafe readonly partial struct PCZZWSTR
     {
         internal readonly char* Value;
 
         internal PCZZWSTR(char* value) => this.Value = value;
-
-        public static explicit operator char*(PCZZWSTR value) => value.Value;
-
-        public static implicit operator PCZZWSTR(char* value) => new PCZZWSTR(value);
-
-        public bool Equals(PCZZWSTR other) => this.Value == other.Value;
-
-        public override bool Equals(object obj) => obj is PCZZWSTR other && this.Equals(other);
-
-        public override int GetHashCode() => unchecked((int)this.Value);
     }
 
     /// <summary>A string allocated by SysAllocString and freed by SysFreeString.</summary>
     [global::System.Diagnostics.DebuggerDisplay("{Value}")]
-    internal unsafe readonly partial struct BSTR : global::System.IEquatable<BSTR>
+    internal unsafe readonly partial struct BSTR
     {
         internal readonly char* Value;
 
         internal BSTR(char* value) => this.Value = value;
 
         public static explicit operator BSTR(nint value) => new BSTR((char*)value);
-
-        public static implicit operator nint(BSTR value) => (nint)value.Value;
-
-        public bool Equals(BSTR other) => this.Value == other.Value;
-
-        public override bool Equals(object obj) => obj is BSTR other && this.Equals(other);
-
-        public override int GetHashCode() => unchecked((int)this.Value);
     }
 
     internal partial struct RECT
@@ -341,8 +205,6 @@ namespace Windows.Win32.Foundation
         internal readonly int Y => this.top;
 
         internal readonly global::System.Drawing.Size Size => new global::System.Drawing.Size(this.Width, this.Height);
-
-        public override readonly string ToString() => ((global::System.Drawing.Rectangle)this).ToString();
     }
 
     internal partial struct POINT
@@ -356,8 +218,6 @@ namespace Windows.Win32.Foundation
             this.x = x;
             this.y = y;
         }
-
-        public static implicit operator global::System.Drawing.Point(POINT point) => new global::System.Drawing.Point(point.x, point.y);
 
         public static implicit operator POINT(global::System.Drawing.Point point) => new POINT(point.X, point.Y);
     }

@@ -11,15 +11,7 @@ namespace Windows.Win32.Graphics.Gdi
     {
         internal readonly nint Value;
 
-        internal HMONITOR(nint value) => this.Value = value;
-
         internal static HMONITOR Null => default;
-
-        internal bool IsNull => this.Value == default;
-
-        public static implicit operator nint(HMONITOR value) => value.Value;
-
-        public static explicit operator HMONITOR(nint value) => new HMONITOR(value);
 
         public static bool operator ==(HMONITOR left, HMONITOR right) => left.Value == right.Value;
 
@@ -30,8 +22,6 @@ namespace Windows.Win32.Graphics.Gdi
         public override bool Equals(object obj) => obj is HMONITOR other && this.Equals(other);
 
         public override int GetHashCode() => this.Value.GetHashCode();
-
-        public override string ToString() => $"0x{(nuint)this.Value:x}";
     }
 
     [global::System.Diagnostics.DebuggerDisplay("{Value}")]
@@ -42,8 +32,6 @@ namespace Windows.Win32.Graphics.Gdi
         internal unsafe HGDIOBJ(void* value) => this.Value = value;
 
         public static unsafe explicit operator HGDIOBJ(nint value) => new HGDIOBJ((void*)value);
-
-        public static unsafe implicit operator nint(HGDIOBJ value) => (nint)value.Value;
     }
 
     internal enum MONITOR_FROM_FLAGS : uint
@@ -101,14 +89,6 @@ namespace Windows.Win32.Graphics.Gdi
         internal unsafe partial struct __char_32
         {
             internal fixed char Value[32];
-
-            public override readonly string ToString()
-            {
-                fixed (char* p = this.Value)
-                {
-                    return new string(p, 0, global::System.MemoryExtensions.IndexOf(new global::System.ReadOnlySpan<char>(p, 32), '\0') is int n and >= 0 ? n : 32);
-                }
-            }
         }
 
         internal unsafe partial struct __char_128

@@ -10,11 +10,6 @@ namespace Windows.Win32
     {
         private static readonly nint INVALID_HANDLE_VALUE = new(-1);
 
-        internal DeleteObjectSafeHandle()
-            : base(INVALID_HANDLE_VALUE, true)
-        {
-        }
-
         internal DeleteObjectSafeHandle(nint preexistingHandle, bool ownsHandle = true)
             : base(INVALID_HANDLE_VALUE, ownsHandle)
         {
@@ -30,11 +25,6 @@ namespace Windows.Win32
     internal class DestroyIconSafeHandle : global::System.Runtime.InteropServices.SafeHandle
     {
         private static readonly nint INVALID_HANDLE_VALUE = new(-1);
-
-        internal DestroyIconSafeHandle()
-            : base(INVALID_HANDLE_VALUE, true)
-        {
-        }
 
         internal DestroyIconSafeHandle(nint preexistingHandle, bool ownsHandle = true)
             : base(INVALID_HANDLE_VALUE, ownsHandle)

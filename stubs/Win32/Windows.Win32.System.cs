@@ -53,12 +53,6 @@ namespace Windows.Win32.System.Com
     internal interface IBindCtx
     {
     }
-
-    /// <summary>A data object; only named as a parameter type of IAssocHandler methods the code never calls, so no member is declared.</summary>
-    [ComImport, Guid("0000010E-0000-0000-C000-000000000046"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    internal interface IDataObject
-    {
-    }
 }
 
 namespace Windows.Win32.System.Threading
@@ -167,8 +161,6 @@ namespace Windows.Win32.System.ApplicationInstallationAndServicing
     /// <summary>The state of an installed component; MsiGetComponentPath returns a positive value when the component is present.</summary>
     internal enum INSTALLSTATE : int
     {
-        INSTALLSTATE_LOCAL = 3,
-        INSTALLSTATE_SOURCE = 4,
     }
 }
 

@@ -27,8 +27,6 @@ namespace Windows.Win32.UI.WindowsAndMessaging
 
         internal HHOOK(nint value) => this.Value = value;
 
-        public static implicit operator nint(HHOOK value) => value.Value;
-
         public static explicit operator HHOOK(nint value) => new HHOOK(value);
     }
 
@@ -79,8 +77,6 @@ namespace Windows.Win32.UI.Accessibility
         internal readonly nint Value;
 
         internal HWINEVENTHOOK(nint value) => this.Value = value;
-
-        public static implicit operator nint(HWINEVENTHOOK value) => value.Value;
 
         public static explicit operator HWINEVENTHOOK(nint value) => new HWINEVENTHOOK(value);
     }
@@ -292,15 +288,9 @@ namespace Windows.Win32.UI.Shell
 
         void MakeDefault(PCWSTR pszDescription);
 
-        void Invoke(global::Windows.Win32.System.Com.IDataObject pdo);
+        void Invoke([MarshalAs(UnmanagedType.Interface)] object pdo);
 
-        void CreateInvoker(global::Windows.Win32.System.Com.IDataObject pdo, out IAssocHandlerInvoker ppInvoker);
-    }
-
-    /// <summary>Returned by IAssocHandler.CreateInvoker, which the code never calls; declared so that slot keeps its type.</summary>
-    [ComImport, Guid("92218CAB-ECAA-4335-8133-807FD234C2EE"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    internal interface IAssocHandlerInvoker
-    {
+        void CreateInvoker([MarshalAs(UnmanagedType.Interface)] object pdo, [MarshalAs(UnmanagedType.Interface)] out object ppInvoker);
     }
 
     [ComImport, Guid("BCC18B79-BA16-442F-80C4-8A59C30C463B"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]

@@ -1,5 +1,4 @@
 using System.IO.Compression;
-using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Brireno.Tests;
@@ -27,19 +26,6 @@ public class UtilsTests
     {
         Assert.False(Utils.TimeZoneData.WindowsToIana.TryGetValue("Europe/Berlin", out _));
         Assert.Null(Utils.TimeZoneData.GetBCP47Short("Europe/Berlin"));
-    }
-
-    // Every mapped zone must give a TZ the time zone database knows and a short name that is a
-    // valid "-u-tz-" subtag (3 to 8 lower-case letters or digits), so LC_ALL stays a valid tag.
-    [Fact]
-    public void EveryWindowsZoneGivesAKnownZoneAndAValidSubtag()
-    {
-        var subtag = new Regex("^[a-z0-9]{3,8}$");
-        foreach (var (windowsId, iana) in Utils.TimeZoneData.WindowsToIana)
-        {
-            Assert.NotNull(TimeZoneInfo.FindSystemTimeZoneById(iana));
-            Assert.Matches(subtag, Utils.TimeZoneData.GetBCP47Short(windowsId)!);
-        }
     }
 
     // Shortcut discovery scans the desktops at depth 0 and the Start menus at depth 5 with

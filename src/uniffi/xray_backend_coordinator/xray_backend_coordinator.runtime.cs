@@ -350,14 +350,6 @@ namespace uniffi.xray_backend_coordinator {
             }
         }
 
-        public T Get(ulong handle) {
-            if (TryGet(handle, out var result)) {
-                return result;
-            } else {
-                throw new InternalException("ConcurrentHandleMap: Invalid handle");
-            }
-        }
-
         public bool Remove(ulong handle) {
             return Remove(handle, out T result);
         }

@@ -10,10 +10,8 @@ namespace Wpf.Ui.Appearance;
 
 public enum ApplicationTheme
 {
-    Unknown,
     Dark,
     Light,
-    HighContrast,
 }
 
 public static class ApplicationThemeManager

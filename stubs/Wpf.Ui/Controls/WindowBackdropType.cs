@@ -5,8 +5,4 @@ namespace Wpf.Ui.Controls;
 public enum WindowBackdropType
 {
     None,
-    Auto,
-    Mica,
-    Acrylic,
-    Tabbed,
 }

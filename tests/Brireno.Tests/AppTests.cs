@@ -38,11 +38,10 @@ public class AppTests
     }
 
     [Fact]
-    public async Task AppData_IsStoredAndReadBack_AlsoByTheNextStart()
+    public async Task AppData_IsStoredAndReadBackByTheNextStart_AndAnOlderVersionIsConvertedOnRead()
     {
-        // Each storage saves its whole map a second after its last change: let the saves of the
-        // other tests' storages land first, so that none of them overwrites this one's.
-        await Task.Delay(1500);
+        // Only this test changes stored data: each storage saves its whole map a second after its
+        // last change, so a second writer could overwrite this one's save.
         var store = new DevelopmentLocalAppDataStorage();
         store.SetOnboardingCompleted(false);
         Assert.False(store.HasCompletedOnboarding());
@@ -52,24 +51,18 @@ public class AppTests
         Assert.True(store.Get<OnboardingCompletedKey>(key)?.IsCompleted);
 
         // The file is written about a second after the change; a new storage then reads it back.
+        DevelopmentLocalAppDataStorage? next = null;
         OnboardingCompletedKey? reread = null;
         for (var i = 0; i < 50 && reread == null; i++)
         {
             await Task.Delay(200);
-            reread = new DevelopmentLocalAppDataStorage().Get<OnboardingCompletedKey>(key);
+            next = new DevelopmentLocalAppDataStorage();
+            reread = next.Get<OnboardingCompletedKey>(key);
         }
         Assert.True(reread?.IsCompleted);
-    }
 
-    [Fact]
-    public void AppData_OlderVersionIsConvertedOnRead()
-    {
-        var store = new DevelopmentLocalAppDataStorage();
-        var key = $"AppTests-{Guid.NewGuid():N}";
-        store.Set(key, new OnboardingCompletedKey(true));
-
-        var converted = store.Get<OnboardingStateV2>(key);
-
+        // The entry was stored as version 1; a type at version 2 converts it on read.
+        var converted = next!.Get<OnboardingStateV2>(key);
         Assert.NotNull(converted);
         Assert.True(converted.Done);
         Assert.Equal(1u, converted.ConvertedFrom);

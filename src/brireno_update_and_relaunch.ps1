@@ -29,12 +29,6 @@ try {
     }
     Write-Log "Installed $PackagePath"
 
-    if ($isMigration) {
-        Write-Log "Removing the package of family $CurrentFamily"
-        Get-AppxPackage | Where-Object { $_.PackageFamilyName -eq $CurrentFamily } | Remove-AppxPackage
-        Write-Log "Removed the package of family $CurrentFamily"
-    }
-
     $app = "shell:AppsFolder\$TargetFamily!Brireno"
     Write-Log "Starting $app"
     if ($Silent -eq 'true') {

@@ -1,5 +1,3 @@
-using CsBindgen;
-
 namespace Brireno;
 
 using System.IO;
@@ -11,6 +9,7 @@ using Brireno.HostAPI;
 using Brireno.HostAPI.AppDiscovery;
 using Brireno.HostAPI.ClipboardHistory;
 using static Brireno.IPC.Client;
+using CsBindgen;
 using Windows.ApplicationModel;
 using Windows.UI.StartScreen;
 using SerilogDependency = Serilog;

@@ -50,7 +50,10 @@ public class WebView2Env
     {
         // Leading and trailing spaces keep the switches separated when debug flags are appended
         // below.
-        var options = new CoreWebView2EnvironmentOptions
+        // WebResourceRequested is raised for a custom scheme only once it is registered: the pages'
+        // ipc://image?path=... requests reach WebView2ResourceHandler through it.
+        var options = new CoreWebView2EnvironmentOptions(
+            customSchemeRegistrations: [new CoreWebView2CustomSchemeRegistration("ipc") { HasAuthorityComponent = true }])
         {
             AdditionalBrowserArguments = " --allow-file-access-from-files --disable-background-timer-throttling ",
             EnableTrackingPrevention = false,

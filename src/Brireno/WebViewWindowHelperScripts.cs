@@ -89,13 +89,13 @@ internal static class WebViewWindowHelperScripts
         """;
 
     /// <summary>
-    /// A trailing backslash is trimmed so that the path cannot end in a backslash that would escape
-    /// the closing quote.
+    /// The path is JSON-serialized, as the username is, so that its backslashes form a valid
+    /// JavaScript string; a trailing backslash is trimmed.
     /// </summary>
     internal static readonly string SetHomedir =
         $"""
         
-                window.homedir = '{Environment.GetFolderPath(Environment.SpecialFolder.UserProfile).TrimEnd('\\')}';
+                window.homedir = {JsonSerializer.Serialize(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile).TrimEnd('\\'))};
         """;
 
     internal static readonly string SetAppVersion =

@@ -1,6 +1,6 @@
-// Stand-in for the IDisposableGenerator source generator (not served by NuGet here): it adds the
-// attributes GenerateDispose, DisposeField and CallOnDispose to the compilation and, for each
-// partial class marked [GenerateDispose], the Dispose members the class does not write itself.
+// Stand-in for the IDisposableGenerator source generator: it adds the attributes GenerateDispose,
+// DisposeField and CallOnDispose to the compilation and, for each partial class marked
+// [GenerateDispose], the Dispose members the class does not write itself.
 using System.Linq;
 using System.Text;
 using Microsoft.CodeAnalysis;

@@ -1,4 +1,4 @@
-// Stand-in for the Sentry.Serilog package (not served by NuGet here): the options of its Serilog sink.
+// Stand-in for the Sentry.Serilog package: the options of its Serilog sink.
 using Serilog.Events;
 
 namespace Sentry.Serilog;

@@ -1,4 +1,4 @@
-// Stand-in for the Sentry.Serilog package (not served by NuGet here): the Serilog sink that hands
+// Stand-in for the Sentry.Serilog package: the Serilog sink that hands
 // log events on to the Sentry SDK as events and breadcrumbs.
 using Serilog.Core;
 using Serilog.Events;

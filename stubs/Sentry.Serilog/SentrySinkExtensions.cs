@@ -1,4 +1,4 @@
-// Stand-in for the Sentry.Serilog package (not served by NuGet here): `WriteTo.Sentry(...)`.
+// Stand-in for the Sentry.Serilog package: `WriteTo.Sentry(...)`.
 using Serilog.Configuration;
 using Sentry.Serilog;
 

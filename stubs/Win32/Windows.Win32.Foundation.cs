@@ -1,6 +1,6 @@
 // Stands in for the Windows.Win32.Foundation types that the Microsoft.Windows.CsWin32 source generator would have
 // emitted for this project (handle and typedef structs, RECT/POINT/SIZE with their System.Drawing helpers, LUID,
-// WIN32_ERROR). The generator package is not served here, so these are written by hand in its shapes.
+// WIN32_ERROR), written by hand in its shapes.
 // Only members the code uses are present. Deviations from the generator's 0.3.x shapes, forced by call sites:
 // HWND.Value is an nint (WebViewWindow reads it outside unsafe code), and HANDLE has no conversion to void* (so
 // `new IntPtr(handle)` binds to IntPtr(long) and is not ambiguous).

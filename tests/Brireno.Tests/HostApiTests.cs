@@ -173,6 +173,23 @@ public class HostApiTests : IDisposable
     }
 
     [Fact]
+    public void MmcConsoleCollector_ReadsTheApplicationTitleFromTheStringTable()
+    {
+        var console = WriteFile("devmgmt.msc", """
+            <?xml version="1.0"?>
+            <MMC_ConsoleFile ConsoleVersion="3.0" ProgramMode="UserSDI">
+              <VisualAttributes><String Name="ApplicationTitle" ID="2"/></VisualAttributes>
+              <StringTables><StringTable><Strings>
+                <String ID="1" Refs="1">Favorites</String>
+                <String ID="2" Refs="1">Device Manager</String>
+              </Strings></StringTable></StringTables>
+            </MMC_ConsoleFile>
+            """);
+
+        Assert.Equal("Device Manager", MmcConsoleCollector.ReadTitle(console));
+    }
+
+    [Fact]
     public void SystemPreferencesDiscovery_MapsIndexPathToSettingsPage()
     {
         var discovery = new SystemPreferencesDiscovery();

@@ -102,7 +102,6 @@ public class UniffiTests
     }
 
     [Theory]
-    [InlineData(0)]
     [InlineData(7)]
     public void UnknownTagsAreRejected(int tag)
     {

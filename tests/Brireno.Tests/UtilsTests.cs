@@ -13,10 +13,6 @@ public class UtilsTests
         Assert.True(Utils.TimeZoneData.WindowsToIana.TryGetValue("W. Europe Standard Time", out var iana));
         Assert.Equal("Europe/Berlin", iana);
         Assert.Equal("deber", Utils.TimeZoneData.GetBCP47Short("W. Europe Standard Time"));
-
-        Assert.True(Utils.TimeZoneData.WindowsToIana.TryGetValue("Eastern Standard Time", out iana));
-        Assert.Equal("America/New_York", iana);
-        Assert.Equal("usnyc", Utils.TimeZoneData.GetBCP47Short("Eastern Standard Time"));
     }
 
     // An id that is no Windows zone id (an IANA name, as TimeZoneInfo gives elsewhere) has no

@@ -190,7 +190,7 @@ internal class Provider
 {
     internal readonly Brireno.HostAPI.AppDiscovery.Service AppDiscoveryService;
 	internal readonly SystemPreferencesDiscovery SystemPreferencesDiscoveryService = new();
-    private readonly ControlPanelItemsDiscovery _controlPanelDiscoveryService = new();
+    internal readonly ControlPanelItemsDiscovery _controlPanelDiscoveryService = new();
 
     internal Provider(WebView2ResourceHandler webViewCustomResourceHandler, bool enableDiagnosticMode = false)
 	{

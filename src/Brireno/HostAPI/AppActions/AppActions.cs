@@ -112,7 +112,7 @@ internal static class AppActions
 
     public static List<AppAction> GetFileActions(string path)
     {
-        if (!IsSupported || !System.IO.File.Exists(path))
+        if (!IsSupported || !File.Exists(path))
             return [];
 
         var extension = Path.GetExtension(path);

@@ -60,16 +60,16 @@ internal class MmcConsoleCollector : IApplicationsCollector
     }
 
     /// <summary>
-    /// The console file is XML: its Visual element names the string id of the application title,
-    /// which the string table holds. Null when either is missing or the title is an indirect
+    /// The console file is XML: its VisualAttributes element names the string id of the application
+    /// title, which the string table holds. Null when either is missing or the title is an indirect
     /// resource reference.
     /// </summary>
-    private static string? ReadTitle(string consolePath)
+    internal static string? ReadTitle(string consolePath)
     {
         var document = new XmlDocument { XmlResolver = null };
         document.Load(consolePath);
 
-        var titleId = (document.SelectSingleNode("//Visual/String[@Name='ApplicationTitle']") as XmlElement)?.GetAttribute("ID");
+        var titleId = (document.SelectSingleNode("//VisualAttributes/String[@Name='ApplicationTitle']") as XmlElement)?.GetAttribute("ID");
         if (string.IsNullOrEmpty(titleId))
             return null;
 

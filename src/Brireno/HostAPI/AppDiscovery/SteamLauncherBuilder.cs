@@ -26,8 +26,9 @@ static class SteamLauncherBuilder
         }
 
         // This method is a lazy iterator. Nothing is added or registered until the caller
-        // enumerates it, and each new game is stored before it is yielded.
-        foreach (CollectedGameWithIconPaths<CollectedLink> item in combined.Where(g => newItems.Contains(g.App)))
+        // enumerates it, and each new game is stored before it is yielded. Of a game both readers
+        // found, the first (manifest) entry is kept, with its icon paths.
+        foreach (CollectedGameWithIconPaths<CollectedLink> item in combined.Where(g => newItems.Contains(g.App)).DistinctBy(g => g.App))
         {
             // Only links that DeduplicateCollected reports as new are added and get an icon task.
             // Entries already in the repository are updated in place above and never added a

@@ -14,7 +14,7 @@ internal static class SteamManifestReader
     /// <summary>
     /// Steamworks Common Redistributables: installed with the first game, but not a game.
     /// </summary>
-    private const string RedistributablesAppId = "228980";
+    internal const string RedistributablesAppId = "228980";
 
     /// <summary>
     /// The games of every library of the Steam install that the repository's Steam app points to;

@@ -35,6 +35,9 @@ internal static class SteamRegistryReader
 
             foreach (var appId in appsKey.GetSubKeyNames())
             {
+                if (appId == SteamManifestReader.RedistributablesAppId)
+                    continue;
+
                 try
                 {
                     using var appKey = appsKey.OpenSubKey(appId);

@@ -18,7 +18,7 @@ internal class Win32ApplicationBuilder
     [CanBeNull]
     internal static (CollectedWin32, Func<IconStorage.Icon?>)? CollectedApplicationAtPath(string displayName, string path)
     {
-        if (!System.IO.File.Exists(path))
+        if (!File.Exists(path))
         {
             Log.Error("Unable to load application {Name} at {Path}", displayName, path);
             return null;

@@ -29,11 +29,11 @@ internal class RestartRequestHandler : IRestartRequestHandler
             // packaged app by its family name.
             var script = new[]
             {
-                $"Wait-Process {(global::System.Environment.ProcessId)} -Timeout 60 --ErrorAction Stop",
+                $"Wait-Process {(global::System.Environment.ProcessId)} -Timeout 60 -ErrorAction Stop",
                 $"Start-Process 'shell:AppsFolder\\{Windows.ApplicationModel.Package.Current.Id.FamilyName}!Brireno'"
             };
 
-            // WARNING: The '--ErrorAction Stop' is important to execute the script as we want it
+            // WARNING: The '-ErrorAction Stop' is important: it keeps Start-Process from running before this process has exited
             var arguments = $"-NoProfile -ExecutionPolicy Bypass {string.Join(';', script)}";
 
             var relaunchProcess = new Process

@@ -65,7 +65,7 @@ internal class PlaceInPasteboardRequestHandler : IPlaceInClipboardRequestHandler
         var pasteableItem = entry.items[0];
         if (pasteableItem.representations.Length != 1) return entry;
         var pasteableRepresentation = pasteableItem.representations[0];
-        if (pasteableRepresentation.contentType != ClipboardData.ContentType.url) return entry;
+        if (pasteableRepresentation.contentType != ClipboardData.ContentType.fileUrl) return entry;
         var content = pasteableRepresentation.content;
         if (!content.StartsWith(HostAPI.AppDiscovery.ApplicationId.IndexPathPrefix)) return entry;
             

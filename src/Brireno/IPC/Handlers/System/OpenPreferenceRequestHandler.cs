@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
+using Brireno.HostAPI;
 using Brireno.Utils;
 using CsBindgen;
 
@@ -23,6 +24,16 @@ internal class OpenPreferenceRequestHandler : IOpenPreferenceRequestHandler<Open
 
     public static Task Handle(Input input, Source _)
     {
+        // Control-panel items are indexed under their own prefix and opened through their command.
+        var controlPanel = App.Current.HostApi._controlPanelDiscoveryService;
+        if (input.path.StartsWith(controlPanel.ResourcePrefix))
+        {
+            var item = ControlPanelItemsDiscovery.CplItems.Values.FirstOrDefault(x => controlPanel.ResourcePrefix + $"{x.Category}/{x.DisplayName}" == input.path);
+            if (item.ClsId is null) throw new Exception("Failed to open preference");
+            controlPanel.ExecuteCommand(item.Command);
+            return Task.CompletedTask;
+        }
+
         var path = App.Current.HostApi.SystemPreferencesDiscoveryService.GetPathFromIndex(input.path);
         if (path == null) throw new Exception("Failed to open preference");
 

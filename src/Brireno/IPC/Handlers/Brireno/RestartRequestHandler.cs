@@ -33,7 +33,8 @@ internal class RestartRequestHandler : IRestartRequestHandler
                 $"Start-Process 'shell:AppsFolder\\{Windows.ApplicationModel.Package.Current.Id.FamilyName}!Brireno'"
             };
 
-            // WARNING: The '-ErrorAction Stop' is important: it keeps Start-Process from running before this process has exited
+            // WARNING: The '-ErrorAction Stop' is important: a failed or timed-out wait stops the script,
+            // so Start-Process never runs while this process still holds the single-instance mutex.
             var arguments = $"-NoProfile -ExecutionPolicy Bypass {string.Join(';', script)}";
 
             var relaunchProcess = new Process

@@ -19,7 +19,7 @@ public partial class AiChatWebViewWindow : WebViewWindow
     protected override Microsoft.Web.WebView2.Wpf.WebView2 _webView => webView;
     
     internal AiChatWebViewWindow(string query, string aiModeId)
-        : base(IPC.WebViewIdentifier.Ai, query, null) 
+        : base(IPC.WebViewIdentifier.Ai, query, aiModeId: aiModeId) 
     {
         DataContext = new AiChatViewModel();
         InitializeComponent();

@@ -70,11 +70,12 @@ public abstract class WebViewWindow : Window
     private protected WebViewWindow(
         WebViewIdentifier identifier,
         string? query = null,
-        DistributedTracingMetadata? loadTracingMetadata = null
+        DistributedTracingMetadata? loadTracingMetadata = null,
+        string? aiModeId = null
     )
     {
         Identifier = identifier;
-        _options = WebViewWindowOptions.From(identifier, query);
+        _options = WebViewWindowOptions.From(identifier, query, aiModeId);
         if (identifier == WebViewIdentifier.Hud)
         {
             _webViewResizer = new WebViewResizer(this);

@@ -21,7 +21,7 @@ public sealed record WebViewWindowOptions
     public bool HideOnEscape { get; init; } = false;
 
     /// Return the appropriate options, given the identifier.
-    public static WebViewWindowOptions From(WebViewIdentifier identifier, string? query = null) => identifier switch
+    public static WebViewWindowOptions From(WebViewIdentifier identifier, string? query = null, string? aiModeId = null) => identifier switch
     {
         WebViewIdentifier.Main => new WebViewWindowOptions
         {
@@ -30,7 +30,7 @@ public sealed record WebViewWindowOptions
 
         WebViewIdentifier.Ai => new WebViewWindowOptions
         {
-            RootUri = CreateUriWithQuery(Paths.FrontendAiChatWindow, query),
+            RootUri = CreateUriWithQuery(Paths.FrontendAiChatWindow, query, aiModeId),
             CachedWebView = false,
             HideOnEscape = true,
         },
@@ -58,17 +58,18 @@ public sealed record WebViewWindowOptions
     };
 
     /// <summary>
-    /// Returns the base path unchanged when query is null or empty. Otherwise it sets or replaces
-    /// the "query" parameter and keeps the other parameters. ParseQueryString's ToString
-    /// URL-encodes it, so "a b" becomes "query=a+b".
+    /// Returns the base path unchanged when query and aiModeId are null or empty. Otherwise it sets
+    /// or replaces the "query" and "aiModeId" parameters that are given and keeps the other
+    /// parameters. ParseQueryString's ToString URL-encodes them, so "a b" becomes "query=a+b".
     /// </summary>
-    private static Uri CreateUriWithQuery(string basePath, string? query)
+    private static Uri CreateUriWithQuery(string basePath, string? query, string? aiModeId = null)
     {
-        if (string.IsNullOrEmpty(query)) return new Uri(basePath);
+        if (string.IsNullOrEmpty(query) && string.IsNullOrEmpty(aiModeId)) return new Uri(basePath);
 
         var uriBuilder = new UriBuilder(basePath);
         var queryParameters = HttpUtility.ParseQueryString(uriBuilder.Query);
-        queryParameters["query"] = query;
+        if (!string.IsNullOrEmpty(query)) queryParameters["query"] = query;
+        if (!string.IsNullOrEmpty(aiModeId)) queryParameters["aiModeId"] = aiModeId;
         uriBuilder.Query = queryParameters.ToString();
 
         return uriBuilder.Uri;

@@ -82,6 +82,8 @@ internal partial class EAApplicationWatcher : IApplicationsWatcher
                 if (!alreadyExists && !alreadyRegistered)
                 {
                     var added = this.repository.Add(game);
+                    snapshotPaths.Add(game.ExecutablePath);
+                    snapshotNames.Add(game.DisplayName);
                     // A default result means the repository did not add the game, so no icon task
                     // or event is raised.
                     if (added != default)

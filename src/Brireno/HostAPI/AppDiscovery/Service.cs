@@ -73,7 +73,8 @@ internal partial class Service
                 || System.Environment.GetFolderPath(System.Environment.SpecialFolder.Windows).Equals(appDirectory, StringComparison.OrdinalIgnoreCase))
                 continue;
             
-            if (!executablePath.StartsWith(appDirectory, StringComparison.OrdinalIgnoreCase))
+            var appDirectoryPrefix = Path.EndsInDirectorySeparator(appDirectory) ? appDirectory : appDirectory + Path.DirectorySeparatorChar;
+            if (!executablePath.StartsWith(appDirectoryPrefix, StringComparison.OrdinalIgnoreCase))
                 continue;
             
             // If another application from the same directory is already running, the process can't

@@ -6,8 +6,8 @@ namespace Brireno.HostAPI.ClipboardHistory;
 internal static class ClipboardEntryProducer
 {
     /// <summary>
-    /// This method is async void, so the caller cannot await it. An exception from Add is not
-    /// returned to the caller.
+    /// This method is async void, so the caller cannot await it. An exception from Add is logged
+    /// here, as it cannot be returned to the caller.
     /// </summary>
     internal static async void ClipboardChangedNotifyNative(
         ClipboardData.HostClipboardEntry? entry, string processPath)
@@ -15,7 +15,14 @@ internal static class ClipboardEntryProducer
         // A null entry means nothing usable was captured, so nothing is sent.
         if (entry == null) return;
 
-        await IPC.Client.Clipboard.Add(new IPC.Client.Clipboard.AddInput(EntryWithAppSource(entry, processPath)));
+        try
+        {
+            await IPC.Client.Clipboard.Add(new IPC.Client.Clipboard.AddInput(EntryWithAppSource(entry, processPath)));
+        }
+        catch (Exception ex)
+        {
+            Log.Error(ex, "Failed to add clipboard entry");
+        }
     }
 
     private static ClipboardData.HostClipboardEntry EntryWithAppSource(

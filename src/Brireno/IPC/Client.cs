@@ -71,6 +71,14 @@ internal static class Client
                 Task taskToWait;
                 lock (_prepopulationLock)
                 {
+                    // A caller that read the flag before another finished prepopulating takes the
+                    // Update path.
+                    if (Interlocked.Read(ref _prepopulationDone) == 1)
+                    {
+                        needsPrepopulation = false;
+                        break;
+                    }
+
                     // A null completion source means nobody is prepopulating, so this caller
                     // claims the job by creating one while still holding the lock; the break
                     // leaves needsPrepopulation true.

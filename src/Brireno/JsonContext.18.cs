@@ -21,7 +21,7 @@ using Serilog.Events;
 using WebSocketBridge;
 using WebView2Bridge;
 using NodeBackend;
-using Brireno.HostAPI.AppActions.AppActions;
+using static Brireno.HostAPI.AppActions.AppActions;
 using Brireno.HostAPI.ClipboardHistory.ClipboardData;
 
 namespace Brireno;

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Brireno.HostAPI.AppActions.AppActions;
+using static Brireno.HostAPI.AppActions.AppActions;
 
 namespace Brireno.IPC.Handlers.Applications;
 

@@ -2,6 +2,7 @@ using System;
 using System.Threading.Tasks;
 using Brireno.HostAPI.AppDiscovery;
 using Brireno.HostAPI.ClipboardHistory;
+using Brireno.Utils;
 using Serilog;
 
 namespace Brireno.IPC.Handlers.Clipboard;
@@ -19,7 +20,7 @@ internal class PlaceInPasteboardRequestHandler : IPlaceInClipboardRequestHandler
 
         Log.Debug("Got paste request to {Target}", entry.target);
         // Clipboard access and window calls run on the WPF dispatcher thread.
-        await App.Current.Dispatcher.InvokeAsync(async () =>
+        await App.Current.Dispatcher.InvokeAsyncFlatten(async () =>
         {
             try
             {

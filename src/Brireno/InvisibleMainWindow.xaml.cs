@@ -93,7 +93,10 @@ public partial class InvisibleMainWindow : Window
 				return (IntPtr)1; // Allow shutdown to proceed
 			case PInvoke.WM_ENDSESSION:
 				handled = true;
-				InitiateShutdown("WM_ENDSESSION");
+				if (wParam != IntPtr.Zero)
+				{
+					InitiateShutdown("WM_ENDSESSION");
+				}
 				break;
 			case PInvoke.WM_QUIT:
 				handled = true;

@@ -45,7 +45,7 @@ namespace Brireno;
 [JsonSerializable(typeof(HostClipboardItemRepresentation))]
 [JsonSerializable(typeof(Dictionary<string, string>))]
 [JsonSerializable(typeof(Data))]
-[JsonSerializable(typeof(InteropCertificates.Data))]
+[JsonSerializable(typeof(InteropCertificates.Data), TypeInfoPropertyName = "InteropCertificatesData")]
 [JsonSerializable(typeof(BringBrirenoToFront))]
 [JsonSerializable(typeof(Message))]
 [JsonSerializable(typeof(BrirenoOAuthData))]

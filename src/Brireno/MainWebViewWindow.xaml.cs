@@ -494,12 +494,12 @@ public sealed partial class MainWebViewWindow : WebViewWindow
             return;
         }
 
-        // The old hotkey is unregistered before the new one is registered. If the new registration
-        // fails, the old ID and string stay in the fields even though the old hotkey is already
-        // unregistered.
+        // The old hotkey is unregistered before the new one is registered. Its string is cleared
+        // at that point, so if the new registration fails, any shortcut can be set again later.
         if (_currentActivationHotkey != null)
         {
             NativeContext.UnregisterHotkey(_activationHotkeyNativeId);
+            _currentActivationHotkey = null;
         }
 
         // Doesn't seem like multiple ids are ever returned at once (and I haven't found how to tell apart hotkeys that support a range or multiple keys)

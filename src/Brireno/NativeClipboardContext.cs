@@ -63,7 +63,14 @@ internal sealed unsafe partial class NativeClipboardContext : IDisposable
             }
         }
 
-        ClipboardChangeTriggered?.Invoke(currentEntry, process_id);
+        try
+        {
+            ClipboardChangeTriggered?.Invoke(currentEntry, process_id);
+        }
+        catch (Exception e)
+        {
+            App.log.Error(e, "Clipboard change handler failed");
+        }
     }
 
     private static event Action<HostClipboardEntry?, uint>? ClipboardChangeTriggered;

@@ -90,7 +90,7 @@ internal static class ProcessLauncher
 
         // cb must hold the struct size, or the call rejects the structure.
         var _startupInfo = new STARTUPINFOW { cb = (uint)Marshal.SizeOf<STARTUPINFOW>() };
-        string _command = $"\"{path}\" \"{arguments}\"";
+        string _command = string.IsNullOrEmpty(arguments) ? $"\"{path}\"" : $"\"{path}\" {arguments}";
         // The extra char is a zero terminator. CreateProcessW may write into the command buffer,
         // so it gets a mutable copy and not the string itself.
         var _commandSpan = new char[_command.Length + 1].AsSpan();
@@ -122,9 +122,9 @@ internal static class ProcessLauncher
             _workingDir = System.IO.Path.GetDirectoryName(path);
         }
 
-        // The runas verb needs ShellExecute, which is the default on .NET 8 here because
-        // UseShellExecute is not set to false.
-        var _procStartInfo = new ProcessStartInfo(path) { WorkingDirectory = _workingDir, Verb = "runas" };
+        // The runas verb needs ShellExecute, which is not the default on .NET 8, so
+        // UseShellExecute is set to true.
+        var _procStartInfo = new ProcessStartInfo(path) { WorkingDirectory = _workingDir, Verb = "runas", UseShellExecute = true };
 
         if (args is not null)
         {

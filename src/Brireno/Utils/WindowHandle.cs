@@ -272,7 +272,10 @@ public readonly struct WindowHandle
         get
         {
             using SafeFileHandle _prop = PInvoke.GetProp(hwnd, "ITaskList_Deleted");
-            return !_prop.IsInvalid;
+            var _deleted = !_prop.IsInvalid;
+            // The property value is not a kernel handle this process owns, so it must never be closed.
+            _prop.SetHandleAsInvalid();
+            return _deleted;
         }
     }
 

@@ -92,9 +92,9 @@ public partial class WebSocketBridge : IDisposable
     public async Task<T?> Request<T>(string method, object? data = null)
     {
         var rawData = await Request(method, data);
-        // The untyped response is re-serialised through ToString and parsed again; a null response
-        // becomes the JSON literal null and gives default(T).
-        var typedData = JsonSerializer.Deserialize<T>(rawData?.ToString() ?? "null", JsonSerializerEx.DefaultOptions);
+        // The untyped response is turned back into JSON text (raw text for a JsonElement, ToString
+        // otherwise) and parsed again; a null response becomes the JSON literal null and gives default(T).
+        var typedData = JsonSerializer.Deserialize<T>(rawData is JsonElement element ? element.GetRawText() : rawData?.ToString() ?? "null", JsonSerializerEx.DefaultOptions);
         return typedData;
     }
 

@@ -88,6 +88,12 @@ public partial class AiChatWebViewWindow : WebViewWindow
         UpdateTitleBarColor(App.Current.SystemThemeWatcher.IsDarkMode);
     }
 
+    protected override void OnClosed(EventArgs e)
+    {
+        App.Current.SystemThemeWatcher.Changed -= SystemThemeWatcher_Changed;
+        base.OnClosed(e);
+    }
+
     private void WebViewWindow_Activated(object sender, EventArgs e)
     {
         // A synthetic Tab key press on activation moves keyboard focus into the window's content.

@@ -14,8 +14,8 @@ public partial class SettingsWebViewWindow : WebViewWindow
     private static readonly Color LightThemeColor = Color.FromArgb(225, 255, 255, 255);
 
     /// <summary>
-    /// The theme watcher keeps a reference to this window through the Changed handler, which is
-    /// never removed here.
+    /// The theme watcher keeps a reference to this window through the Changed handler until
+    /// OnClosed removes it.
     /// </summary>
     internal SettingsWebViewWindow(string? query = null) : base(Brireno.IPC.WebViewIdentifier.Settings, query)
     {
@@ -51,6 +51,12 @@ public partial class SettingsWebViewWindow : WebViewWindow
     protected override void OnAppearanceChanged()
     {
         UpdateTitleBarColor(App.Current.SystemThemeWatcher.IsDarkMode);
+    }
+
+    protected override void OnClosed(EventArgs e)
+    {
+        App.Current.SystemThemeWatcher.Changed -= SystemThemeWatcher_Changed;
+        base.OnClosed(e);
     }
 
     /// <summary>

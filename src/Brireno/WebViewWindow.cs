@@ -260,6 +260,7 @@ public abstract class WebViewWindow : Window
 
         _source?.RemoveHook(WndProc);
         _source?.Dispose();
+        App.Current.SystemThemeWatcher.Changed -= SystemThemeWatcher_Changed;
 
         if (_bridge is not null)
         {
@@ -1025,7 +1026,7 @@ public abstract class WebViewWindow : Window
             if (!lastForegroundWindow.HasValue)
             {
                 // When skipOnFail is false and no previous foreground window is known, execution
-                // carries on and the null-forgiving Value below throws InvalidOperationException.
+                // carries on and the action runs without switching focus away first.
                 if (skipOnFail) return (false, result);
             }
 
@@ -1033,7 +1034,7 @@ public abstract class WebViewWindow : Window
             // focus changes.
             BeforePerformActionUnfocused();
 
-            NativeContext.ForceActivateWindow(lastForegroundWindow!.Value);
+            if (lastForegroundWindow.HasValue) NativeContext.ForceActivateWindow(lastForegroundWindow.Value);
             // Wait until message pump initially receives our `lastForegroundWindow` request, then proceed
             await Task.Yield();
 

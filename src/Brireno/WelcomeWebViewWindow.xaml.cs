@@ -153,6 +153,7 @@ public partial class WelcomeWebViewWindow : WebViewWindow
 
         if (App.Current is null || App.Current.BrirenoWindow is null)
         {
+            base.OnClosed(e);
             return;
         }
 

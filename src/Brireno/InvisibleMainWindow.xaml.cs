@@ -90,7 +90,7 @@ public partial class InvisibleMainWindow : Window
 				handled = true;
 				// Nonzero lets the session end; this is returned even if cancelling the monitoring
 				// failed.
-				return (IntPtr)1; // Allow shutdown to proceed
+				return 1; // Allow shutdown to proceed
 			case PInvoke.WM_ENDSESSION:
 				handled = true;
 				if (wParam != IntPtr.Zero)

@@ -187,7 +187,7 @@ internal static unsafe partial class NativeMethods
         }
 
         var policy = DWMNCRENDERINGPOLICY.DWMNCRP_ENABLED;
-        PInvoke.DwmSetWindowAttribute(hwnd, DWMWINDOWATTRIBUTE.DWMWA_NCRENDERING_POLICY, &policy, (uint)sizeof(DWMNCRENDERINGPOLICY));
+        PInvoke.DwmSetWindowAttribute(hwnd, DWMWINDOWATTRIBUTE.DWMWA_NCRENDERING_POLICY, &policy, sizeof(DWMNCRENDERINGPOLICY));
         var margins = new MARGINS { cxLeftWidth = 1, cxRightWidth = 1, cyTopHeight = 1, cyBottomHeight = 1 };
         var result = PInvoke.DwmExtendFrameIntoClientArea(hwnd, in margins);
         if (result.Failed)
@@ -223,7 +223,7 @@ internal static unsafe partial class NativeMethods
     {
         var hwnd = new HWND(new WindowInteropHelper(window).Handle);
         var preference = roundedCorners ? DWM_WINDOW_CORNER_PREFERENCE.DWMWCP_ROUND : DWM_WINDOW_CORNER_PREFERENCE.DWMWCP_DONOTROUND;
-        PInvoke.DwmSetWindowAttribute(hwnd, DWMWINDOWATTRIBUTE.DWMWA_WINDOW_CORNER_PREFERENCE, &preference, (uint)sizeof(DWM_WINDOW_CORNER_PREFERENCE));
+        PInvoke.DwmSetWindowAttribute(hwnd, DWMWINDOWATTRIBUTE.DWMWA_WINDOW_CORNER_PREFERENCE, &preference, sizeof(DWM_WINDOW_CORNER_PREFERENCE));
     }
 
     /// <summary>

@@ -1043,7 +1043,7 @@ public abstract class WebViewWindow : Window
             // before it is rethrown.
             try { result = action(); } catch (Exception e) { exception = e; }
 
-            NativeContext.ForceActivateWindow((nint)hwnd.Value);
+            NativeContext.ForceActivateWindow(hwnd.Value);
             // Lets the message pump process the restore activation before focus reporting comes
             // back on.
             await Task.Yield();

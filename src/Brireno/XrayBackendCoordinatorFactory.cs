@@ -35,7 +35,7 @@ internal static class XrayBackendCoordinatorFactory
                 requestTimeout: TimeSpan.FromSeconds(30),
                 shutdownTimeout: TimeSpan.FromSeconds(10),
                 startupTimeoutExtension: TimeSpan.FromSeconds(5),
-                maxRestartAttempt: (uint)WebSocketBackendSupervisor.MaxRelaunchAttempts,
+                maxRestartAttempt: WebSocketBackendSupervisor.MaxRelaunchAttempts,
                 maxRestartAttemptDuration: TimeSpan.FromSeconds(10)),
             eventHandler);
     }

@@ -35,7 +35,7 @@ static class ProcessExtensions
 			{
 				// Paths longer than MAX_PATH make the query fail, and the method then returns
 				// null.
-				var capacity = (uint)PInvoke.MAX_PATH;
+				var capacity = PInvoke.MAX_PATH;
 				Span<char> buffer = stackalloc char[(int)capacity];
 				if (PInvoke.QueryFullProcessImageName(processHandle, PROCESS_NAME_FORMAT.PROCESS_NAME_WIN32, buffer, ref capacity))
 				{
@@ -60,7 +60,7 @@ static class ProcessExtensions
 			using var processHandle = new SafeProcessHandle(new(PInvoke.OpenProcess(PROCESS_ACCESS_RIGHTS.PROCESS_QUERY_LIMITED_INFORMATION, false, processId)), true);
 			if (!processHandle.IsInvalid)
 			{
-				var capacity = (uint)PInvoke.MAX_PATH;
+				var capacity = PInvoke.MAX_PATH;
 				var moduleBaseName = new Span<char>(new char[capacity]);
 				if (PInvoke.QueryFullProcessImageName(processHandle, PROCESS_NAME_FORMAT.PROCESS_NAME_WIN32, moduleBaseName, ref capacity))
 				{

@@ -13,7 +13,7 @@ internal class SleepDisplaysRequestHandler : ISleepDisplaysRequestHandler
     public static Task Handle(Source _)
     {
         var result = PInvoke.SendMessage(HWND.HWND_BROADCAST, PInvoke.WM_SYSCOMMAND,
-            (nuint)SC_MONITORPOWER, MONITOR_OFF);
+            SC_MONITORPOWER, MONITOR_OFF);
 
         if (result.Value != 0)
         {

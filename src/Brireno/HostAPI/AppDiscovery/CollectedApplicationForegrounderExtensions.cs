@@ -18,8 +18,9 @@ internal static class CollectedApplicationForegrounderExtensions
             ?? throw new Exception("All app executables should be in a directory");
 
         var fullPath = process.GetFullPath();
-        // Plain prefix test: a folder "C:\G" also matches a process in "C:\Games".
-        return fullPath is not null && fullPath.AsSpan().StartsWith(executableDirectory, StringComparison.OrdinalIgnoreCase);
+        // The prefix ends at a separator, so a folder "C:\G" does not match a process in "C:\Games".
+        var directoryPrefix = System.IO.Path.EndsInDirectorySeparator(executableDirectory) ? executableDirectory : executableDirectory + System.IO.Path.DirectorySeparatorChar;
+        return fullPath is not null && fullPath.AsSpan().StartsWith(directoryPrefix, StringComparison.OrdinalIgnoreCase);
     }
 
     /// <summary>

@@ -757,14 +757,12 @@ public sealed partial class MainWebViewWindow : WebViewWindow
             var buf = utf8.GetBytes(resolvedText);
             // Only the first 65536 bytes are kept. If this cut splits a multi-byte sequence, the
             // trailing partial bytes must not be decoded into a replacement character.
-            var tmp = new byte[COMMON_AX_MAXTEXT_BYTES];
-            Array.Copy(buf, tmp, COMMON_AX_MAXTEXT_BYTES);
             var decoder = utf8.GetDecoder();
             // The decoder is never flushed, so an incomplete UTF-8 sequence at the cut is held in
             // its state and not emitted. The count here and the chars produced below therefore end
             // on a whole character, and the result re-encodes to at most 65536 bytes.
-            var chars = new char[decoder.GetCharCount(tmp, 0, COMMON_AX_MAXTEXT_BYTES)];
-            decoder.GetChars(tmp, 0, COMMON_AX_MAXTEXT_BYTES, chars, 0);
+            var chars = new char[decoder.GetCharCount(buf, 0, COMMON_AX_MAXTEXT_BYTES)];
+            decoder.GetChars(buf, 0, COMMON_AX_MAXTEXT_BYTES, chars, 0);
             resolvedText = new string(chars);
         }
         // This runs on the thread-pool task started by the snippet handler, not on the UI thread.

@@ -99,7 +99,7 @@ internal static class ShortcutApplicationBuilder
             persistFile.Load(linkPath, STGM.STGM_DIRECT);
             // The 260-character buffer matches the classic MAX_PATH limit, so longer targets come
             // back cut short. The same buffer is reused below for the icon path.
-            var targetPath = new Span<char>(new char[260]);
+            var targetPath = new Span<char>(new char[PInvoke.MAX_PATH]);
             WIN32_FIND_DATAW data = new WIN32_FIND_DATAW();
             // The raw-path flag leaves environment variables such as %ProgramFiles% in the result,
             // so they are expanded just below.

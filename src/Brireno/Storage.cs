@@ -28,10 +28,8 @@ internal class WindowsCredentialStore : ICredentialStore
         // Pinned so the pointer stays valid for the native call.
         fixed (char* fullTargetNamePtr = fullTargetName)
         {
-            PCWSTR targetName2 = new PCWSTR(fullTargetNamePtr);
-            
             CREDENTIALW* credentialPtr = null;
-            if (PInvoke.CredRead(targetName2, CRED_TYPE.CRED_TYPE_GENERIC, 0, &credentialPtr))
+            if (PInvoke.CredRead(new PCWSTR(fullTargetNamePtr), CRED_TYPE.CRED_TYPE_GENERIC, 0, &credentialPtr))
             {
                 try
                 {
@@ -116,11 +114,9 @@ internal class WindowsCredentialStore : ICredentialStore
         string fullTargetName = TARGET_PREFIX + targetName;
         fixed (char* fullTargetNamePtr = fullTargetName)
         {
-            PCWSTR targetName2 = new PCWSTR(fullTargetNamePtr);
-            
             // A false result is logged only at debug because deleting an absent credential is a
             // normal case.
-            if (PInvoke.CredDelete(targetName2, CRED_TYPE.CRED_TYPE_GENERIC, 0))
+            if (PInvoke.CredDelete(new PCWSTR(fullTargetNamePtr), CRED_TYPE.CRED_TYPE_GENERIC, 0))
             {
                 Log.Debug("Successfully removed credential for '{TargetName}' from Windows Credential Manager", targetName);
                 return true;

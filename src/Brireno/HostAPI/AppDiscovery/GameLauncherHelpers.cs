@@ -360,9 +360,9 @@ internal static class GameLauncherHelpers
             }
 
             if (!string.IsNullOrEmpty(item.DisplayName) &&
-                existingByName.TryGetValue(item.DisplayName, out var existingByName2))
+                existingByName.TryGetValue(item.DisplayName, out var existingWithSameName))
             {
-                alreadyCollected.Add(existingByName2);
+                alreadyCollected.Add(existingWithSameName);
                 continue;
             }
 
@@ -406,9 +406,9 @@ internal static class GameLauncherHelpers
             }
 
             if (!string.IsNullOrEmpty(item.DisplayName) &&
-                existingByName.TryGetValue(item.DisplayName, out var existingByName2))
+                existingByName.TryGetValue(item.DisplayName, out var existingWithSameName))
             {
-                alreadyCollected.Add(existingByName2);
+                alreadyCollected.Add(existingWithSameName);
                 continue;
             }
 
